@@ -61,7 +61,7 @@ namespace FMOD
 			{
 				// Stops the stream and shuts down the engine. Any exception is recorded, then
 				// cleared and discarded.
-				if (soundHandle.ToInt32() > 0)
+				if (soundHandle != IntPtr.Zero)
 				{
 					uPausePosition = getfmod_GetPosition(soundHandle);
 					getfmod_Stop(soundHandle);
@@ -163,9 +163,9 @@ namespace FMOD
 		
 		private void stop_track()
 		{
-			// A handle counts as open only when its value is positive. IntPtr.Zero, set in the
-			// constructor, skips this block.
-			if (soundHandle.ToInt32() > 0)
+			// A handle counts as open when it is not IntPtr.Zero, as set in the constructor and
+			// once the stream is closed.
+			if (soundHandle != IntPtr.Zero)
 			{
 				// The position is recorded before stopping, because the handle is closed just
 				// after.
@@ -173,6 +173,7 @@ namespace FMOD
 				getfmod_Stop(soundHandle);
 				getfmod_StreamClose(soundHandle);
 				getfmod_Close();
+				soundHandle = IntPtr.Zero;
 			}
 			return;
 		}

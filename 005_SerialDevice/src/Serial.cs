@@ -748,6 +748,16 @@ namespace SerialDevice {
               // With the timeouts set in UpdateCommState, each ReadFile returns after at most
               // Timeout ms, so the loop rechecks m_Handle at least that often.
               success = ReadFile(m_Handle,RxBuffer,m_RXBufferSize,ref dwRead,ref ovRead);
+              // The bytes read are appended to m_RxBuffer, under the same lock InputString and
+              // InputArray take.
+              if( dwRead > 0 )
+              {
+                  Monitor.Enter(ReadThread);
+                  int had = m_RxBuffer == null ? 0 : m_RxBuffer.Length;
+                  Array.Resize(ref m_RxBuffer, had + dwRead);
+                  Array.Copy(RxBuffer, 0, m_RxBuffer, had, dwRead);
+                  Monitor.Exit(ReadThread);
+              }
               // Yields the processor between reads so this loop does not starve other threads when
               // reads return at once.
               Thread.Sleep(0);

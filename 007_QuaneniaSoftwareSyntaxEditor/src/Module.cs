@@ -1,5 +1,6 @@
 internal class Module
 {
+    internal static string a(string encoded, int offset) { return Decode(encoded, offset); }
     internal static string Decode(string encoded, int offset)
     {
         char[] value = encoded.ToCharArray();

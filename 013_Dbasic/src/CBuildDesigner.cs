@@ -12,6 +12,10 @@ namespace Dbasic
 	public class CBuildDesigner
 	{
 		private CRunner CRunner;
+		/// <summary>
+		/// The type-word table of frmDesign.BuildDesigner, built once on its first use.
+		/// </summary>
+		public static Hashtable htConType;
 		public CBuildDesigner(CRunner CRunner)
 		{
 			this.CRunner = CRunner;

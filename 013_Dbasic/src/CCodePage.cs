@@ -43,6 +43,9 @@ namespace Dbasic
         public static bool wordWrap = false;
         public static bool autoCaseCorrect = true;
         public bool IsAccessible = false;
+        // Keys of the span indicator layers for breakpoints and for marked words.
+        public const string BP_KEY = "bp";
+        public const string MARK_KEY = "mark";
 
         public static System.Drawing.Font Font = new System.Drawing.Font(@"Courier New", 10);
         public ArrayListWithEvents alForms = new ArrayListWithEvents();

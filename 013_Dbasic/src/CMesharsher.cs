@@ -39,8 +39,8 @@ namespace Dbasic
         private string librariesFolder;
         private ArrayList alAdditionalReferences = new ArrayList();
         public bool addWindowsCEdll = false;
-        protected const bool MATH = false;
-        protected const bool STRING = true;
+        public readonly bool MATH = false;
+        public readonly bool STRING = true;
         public string objectType = "";
         private ArrayList alMerged = new ArrayList();
         private ArrayList alNotMerged = new ArrayList();
@@ -51,11 +51,13 @@ namespace Dbasic
         public Hashtable htEmbeddedImages = new Hashtable(16);
         public string type = null;
         private bool compileUnsafe = false;
+        public static CMesharsher INSTANCE;
 
         public CMesharsher(CRunner CRunner, Form1 Form1)
         {
             this.Form1 = Form1;
             this.CRunner = CRunner;
+            INSTANCE = this;
             librariesFolder = Path.Combine(CReturnPath.AppPath(), "Libraries");
         }
 
@@ -732,6 +734,11 @@ namespace Dbasic
             subSignature = w.Value + "(" + signature + ")";
             errorSubSignature = w.Value + "(" + errorSignature + ")";
             return "private string " + subSignature + "{\r\n";
+        }
+
+        public void TzorCode(ref Place place, bool rString, StringBuilder data)
+        {
+            TzorCode(ref place, rString, data, true);
         }
 
         public void TzorCode(ref Place place, bool rString, StringBuilder data, bool StopAtEndOfLine)

@@ -71,6 +71,8 @@ namespace Dbasic
         public Dbasic.Controls.CImageButton CImageButton;
         public Dbasic.Controls.CTable CTable;
         public Dbasic.Controls.CObject CObject;
+        public Dbasic.Controls.CHashtable CHashtable;
+        public Dbasic.Controls.CStack CStack;
         public Place ReturnPlace;
         private Form1 form1;
 
@@ -96,10 +98,16 @@ namespace Dbasic
 
         public static int screenX = 238;
         public static int screenY = 268;
+        public static double scaleX = 1;
+        public static double scaleY = 1;
 
         public static Icon icon = null;
         public static CultureInfo cul = new CultureInfo("en-US", false);
         public ASCIIEncoding ae = new ASCIIEncoding();
+        /// <summary>
+        /// FilePut writes strings with it; FileGet reads them back with ae.
+        /// </summary>
+        public Encoding encoding = Encoding.ASCII;
 
         public Hashtable htClassInfo;
         public ArrayList alDebugLine = new ArrayList();
@@ -164,6 +172,8 @@ namespace Dbasic
             CImageButton = new Dbasic.Controls.CImageButton(this);
             CTable = new Dbasic.Controls.CTable(this);
             CObject = new Dbasic.Controls.CObject(this);
+            CHashtable = new Dbasic.Controls.CHashtable(this);
+            CStack = new Dbasic.Controls.CStack(this);
 
             htKeyWords.Add("if", 1);
             htKeyWords.Add("select", 2);
@@ -2069,6 +2079,34 @@ namespace Dbasic
                     Num[a].val %= Num[b].val;
                     break;
                 #endregion
+            }
+        }
+        /// <summary>
+        /// Replays one cached step of calcBinOpr on sNum; a and b are already the owner slots. A
+        /// formula holding an "e" is never cached, so codes 15 and 16 do not occur here.
+        /// </summary>
+        private void calcSolvedBinOpr(int a, int opr, int b, double[] sNum)
+        {
+            switch (opr)
+            {
+                case 1:
+                    sNum[a] += sNum[b];
+                    break;
+                case 2:
+                    sNum[a] -= sNum[b];
+                    break;
+                case 3:
+                    sNum[a] *= sNum[b];
+                    break;
+                case 4:
+                    sNum[a] /= sNum[b];
+                    break;
+                case 5:
+                    sNum[a] = Math.Pow(sNum[a], sNum[b]);
+                    break;
+                case 17:
+                    sNum[a] %= sNum[b];
+                    break;
             }
         }
         /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 using Dbasic.Other;
-using Dbasic.Enums;
 using Dbasic.EnhancedControls;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
@@ -37,12 +36,6 @@ namespace Dbasic
 		bool myVisible { get; set; }
 		
 	}
-	public interface ITzorControl{
-		/// <summary>
-		/// place is passed by reference, so the callee can change the caller's Place.
-		/// </summary>
-		void TzorProperty(StringBuilder data, ref Place place, bool rString, string name, bool assign);
-	}
 	public interface ICodeSave
 	{
 		void SaveCode(StringBuilder dataCode, int tabIndent);
@@ -54,6 +47,18 @@ namespace Dbasic
 	}
 	public interface IStream{
 		void Close();
+		void Flush();
+	}
+
+	public delegate void MethodWithPage(CCodePage page);
+
+	/// <summary>
+	/// Values a design control keeps in its Tag; frmDesign lets a control tagged 2 be resized at
+	/// its corners.
+	/// </summary>
+	public class ControlsID
+	{
+		public const int DesignButton = 2;
 	}
 
 	public interface IEnhancedControl

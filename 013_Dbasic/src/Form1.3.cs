@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.IO.Ports;
 using QuaneniaSoftware.SyntaxEditor;
-using QuaneniaSoftware.Win32;
 using System.IO.IsolatedStorage;
 
 namespace Dbasic

@@ -147,7 +147,7 @@ namespace Dbasic
 				// Remove all tabs
 				this.tbc.TabPages.Clear();
 				this.htCodePages.Clear();
-				this.intellipromptModules.Clear();
+				intellipromptModules.Clear();
 
 				// Create the New "Main" Module
 				this.CreateNewModule("Main", true, true);
@@ -525,7 +525,7 @@ namespace Dbasic
 
 
 							c++;
-							this.Scalars(bg, ref chahatham, ref this.mebalbel1);
+							Scalars(bg, ref chahatham, ref this.mebalbel1);
 							if (chahatham == 17)
 							{
 								try
@@ -580,7 +580,7 @@ namespace Dbasic
 					} 
 					else bx = cc1;
 
-					this.Scalars(bx, ref muwtach, ref this.mebalbel1);
+					Scalars(bx, ref muwtach, ref this.mebalbel1);
 					if (muwtach != 17) throw new Exception("Invalid email address.");
 				}
 			}

@@ -137,7 +137,7 @@ namespace Dbasic
 
             tbc.Appearance = TabAppearance.FlatButtons;
             tbc.SizeMode = TabSizeMode.Fixed;
-            tbc.ItemSize = new System.Drawing.Size(100, tbc.ItemSize.Height);
+            tbc.ItemSize = new System.Drawing.Size(100, Math.Max(tbc.ItemSize.Height, tbc.Font.Height + 5));
             tbc.SelectedIndexChanged += new System.EventHandler(this.tbc_SelectedIndexChanged);
             tbc.HotTrack = true;
             tbc.BringToFront();

@@ -1,4 +1,5 @@
 using System;
+using Dbasic.Controls;
 
 namespace Dbasic
 {

@@ -175,7 +175,6 @@ namespace Dbasic
 
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(frmDesign));
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.menuItem2 = new System.Windows.Forms.MenuItem();
             this.mnuArrayList = new System.Windows.Forms.MenuItem();
@@ -920,7 +919,6 @@ namespace Dbasic
                                                                           this.pnlProperties,
 																		  this.panel1});
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.KeyPreview = true;
             this.MaximumSize = new System.Drawing.Size(496, 510);
             this.Menu = this.mainMenu1;
@@ -999,6 +997,19 @@ namespace Dbasic
                 }
             }
             catch { }
+        }
+
+        public frmDesign(Form1 form1, string formName, CCodePage page)
+        {
+            this.page = page;
+            alControls = new ArrayList();
+            menuText = "";
+            pen = new Pen(Color.Black);
+            name = formName;
+            oldName = formName;
+            SharedNew(form1);
+            LoadForm(formName);
+            mnuProperties_Click();
         }
 
         private void SharedNew(Form1 form1)
@@ -1160,6 +1171,18 @@ namespace Dbasic
                 this.LoadPicture();
             this.Text = caption;
             this.BackColor = backcolor;
+        }
+
+        /// <summary>
+        /// Loads picFile from the project folder and stretches it over the screen area, as the
+        /// running form does. A file that cannot be loaded throws.
+        /// </summary>
+        public void LoadPicture()
+        {
+            bgdImage = new Bitmap(Path.Combine(CRunner.b4pDir, picFile));
+            srcRect = new Rectangle(0, 0, bgdImage.Width, bgdImage.Height);
+            destRect = new Rectangle(0, 0, CRunner.screenX, CRunner.screenY);
+            picMode = true;
         }
 
         private bool MultiSelect
@@ -1879,6 +1902,11 @@ namespace Dbasic
             if (psik)
                 return word + ",";
             return word;
+        }
+
+        public string Psik(string word, bool psik)
+        {
+            return Psik(word, psik, false);
         }
 
         public string Psik(int number, bool psik)

@@ -30,7 +30,7 @@ namespace Dbasic.Controls
 		protected override MethodReturn Property( string name, global::Dbasic.Place place, bool assign, ref Locals locals )
 		{
 			#region Locals
-			CEnhancedCombo ctr = (CEnhancedCombo)((Dbasic.Controls.WrapControl)CRunner.htControls[name]).control;
+			CEnhancedCombo ctr = (CEnhancedCombo)((WrapControl)CRunner.htControls[name]).control;
 			RunReturn rRuturn;
 			string variable;
 			#endregion
@@ -156,7 +156,7 @@ namespace Dbasic.Controls
 			txt = new CEnhancedCombo();
 			// Hashtable.Add throws when a control with this name already exists, so every script
 			// name must be unique.
-			CRunner.htControls.Add(variable, new Dbasic.Controls.WrapControl(txt, this));
+			CRunner.htControls.Add(variable, new WrapControl(txt, this));
 			txt.name = variable;
 			txt.Left = Left;
 			txt.Top = Top;
@@ -168,7 +168,7 @@ namespace Dbasic.Controls
 			txt.Visible = true;
 			// The parent must already be registered; a missing name gives a null entry and the
 			// cast fails.
-			Control parent_c = (Control)((Dbasic.Controls.WrapControl)CRunner.htControls[parent]).control; 
+			Control parent_c = (Control)((WrapControl)CRunner.htControls[parent]).control; 
 			parent_c.Controls.Add(txt);
 			// Events are wired only after the control is attached, and only for subs that already
 			// exist.
@@ -278,7 +278,7 @@ namespace Dbasic.Controls
 			bool bool_; bool bool_1;
 			string[] items;
 			//
-			Dbasic.Controls.CBuildDesigner.ComboGetProperties(data, out Parent, out name, out left, out top, out width, out height, out text, out back, out fore, out bool_, out bool_1, out items, out Font);
+			CBuildDesigner.ComboGetProperties(data, out Parent, out name, out left, out top, out width, out height, out text, out back, out fore, out bool_, out bool_1, out items, out Font);
 			//
 			txt.name = name.ToLower(CRunner.cul);
 			txt.Left = left;
@@ -296,9 +296,9 @@ namespace Dbasic.Controls
 			{txt.Items.Add(s);}
 
 			//
-			CRunner.htControls.Add(txt.name, new Dbasic.Controls.WrapControl(txt, this));
+			CRunner.htControls.Add(txt.name, new WrapControl(txt, this));
 
-			Control parntCtr = (Control)((Dbasic.Controls.WrapControl)CRunner.htControls[Parent]).control;
+			Control parntCtr = (Control)((WrapControl)CRunner.htControls[Parent]).control;
 			parntCtr.Controls.Add(txt);
 			AddEvents(txt);
 			#endregion
@@ -333,13 +333,13 @@ namespace Dbasic.Controls
 			bool bool_; bool bool_1;
 			string[] items;
 			//
-			Dbasic.Controls.CBuildDesigner.ComboGetProperties(data, out Parent, out name, out left, out top, out width, out height, out text, out back, out fore, out bool_, out bool_1, out items, out Font);
+			CBuildDesigner.ComboGetProperties(data, out Parent, out name, out left, out top, out width, out height, out text, out back, out fore, out bool_, out bool_1, out items, out Font);
 			//
 			name = "_" + name.ToLower(CRunner.cul);
 			// Removing first lets the same name be registered again without Add throwing. The null
 			// control marks it as known only for code generation.
 			CRunner.htControls.Remove(name);
-			CRunner.htControls.Add(name, new Dbasic.Controls.WrapControl( null, this )); 
+			CRunner.htControls.Add(name, new WrapControl( null, this )); 
 
 			//
 			global.Append("CEnhancedCombo " + name.ToLower(CRunner.cul) + " = null;\r\n");

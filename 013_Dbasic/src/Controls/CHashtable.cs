@@ -137,7 +137,7 @@ namespace Dbasic.Controls
             return new MethodReturn(place);
         }
 
-        public override void ShortAdd(string s)
+        public void ShortAdd(string s)
         {
             int num;
             int num2;

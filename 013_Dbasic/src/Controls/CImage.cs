@@ -154,7 +154,7 @@ namespace Dbasic.Controls {
 
       // The container must already be registered, or this cast fails after the new control is
       // already in the table.
-      Control cont2=((WrapControl)CRunner.htControls[cont]).control;
+      Control cont2=(Control)((WrapControl)CRunner.htControls[cont]).control;
       cont2.Controls.Add(SubClass);
       AddEvents(SubClass);
       return new MethodReturn(place);
@@ -221,7 +221,7 @@ namespace Dbasic.Controls {
       }
       #endregion
       CRunner.htControls.Add(SubClass.name,new WrapControl(SubClass,this));
-      Control cont2=((WrapControl)CRunner.htControls[cont]).control;
+      Control cont2=(Control)((WrapControl)CRunner.htControls[cont]).control;
       cont2.Controls.Add(SubClass);
       AddEvents(SubClass);
     }

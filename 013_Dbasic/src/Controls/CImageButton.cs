@@ -181,7 +181,7 @@ namespace Dbasic.Controls {
       SubClass.Font = new Font(SubClass.Font.Name,fontSize,SubClass.Font.Style);
 
       CRunner.htControls.Add(SubClass.name,new WrapControl(SubClass,this));
-      Control cont2=((WrapControl)CRunner.htControls[cont]).control;
+      Control cont2=(Control)((WrapControl)CRunner.htControls[cont]).control;
       cont2.Controls.Add(SubClass);
       AddEvents(SubClass);
     }
@@ -267,7 +267,7 @@ namespace Dbasic.Controls {
       SubClass.Visible = visible;
       SubClass.imageMode = imageMode;
 
-      Control cont2=((WrapControl)CRunner.htControls[cont]).control;
+      Control cont2=(Control)((WrapControl)CRunner.htControls[cont]).control;
       cont2.Controls.Add(SubClass);
       AddEvents(SubClass);
       return new MethodReturn(place);

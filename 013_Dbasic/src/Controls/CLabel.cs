@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Text;
 using Dbasic;
-using Dbasic.ControlMethods;
 using Dbasic.EnhancedControls;
 using Dbasic.Other;
-using Dbasic.Errors;
 
 namespace Dbasic.Controls
 {

@@ -139,6 +139,32 @@ namespace Dbasic.Controls
 			
 		}
 
+		/// <summary>
+		/// Builds a designed menu item and hangs it on its parent: a form (under the form's main
+		/// menu) or another menu item.
+		/// </summary>
+		public void ShortAdd(string s)
+		{
+			CEnhancedMenu mnu = new CEnhancedMenu();
+			string parent, name, text;
+			bool enabled, check;
+			CBuildDesigner.MenuGetProperties(s, out parent, out name, out text, out enabled, out check);
+			mnu.name = name.ToLower(CRunner.cul);
+			mnu.Text = text;
+			mnu.Enabled = enabled;
+			mnu.Checked = check;
+			CRunner.htControls.Add(mnu.name, new WrapControl(mnu, this));
+			object owner = ((WrapControl) CRunner.htControls[parent]).control;
+			if (owner is Form)
+			{
+				if (((Form) owner).Menu == null)
+					((Form) owner).Menu = new MainMenu();
+				owner = ((Form) owner).Menu;
+			}
+			((Menu) owner).MenuItems.Add(mnu);
+			AddEvents(mnu);
+		}
+
 		//TZOR
 		
 		public void Tzor(StringBuilder global, StringBuilder init, string s)

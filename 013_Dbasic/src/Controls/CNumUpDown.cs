@@ -169,7 +169,7 @@ namespace Dbasic.Controls
             // Registering the name first means a duplicate name throws before the control is
             // parented.
             CRunner.htControls.Add(num.name, new WrapControl(num, this));
-            System.Windows.Forms.Control fparent = ((WrapControl)CRunner.htControls[parent]).control;
+            System.Windows.Forms.Control fparent = (System.Windows.Forms.Control)((WrapControl)CRunner.htControls[parent]).control;
             fparent.Controls.Add(num);
             AddEvents(num);
         }
@@ -239,7 +239,7 @@ namespace Dbasic.Controls
             num.Value = 0;
             num.Maximum = 100;
             num.Minimum = 0;
-            System.Windows.Forms.Control fparent = ((WrapControl)CRunner.htControls[parent]).control;
+            System.Windows.Forms.Control fparent = (System.Windows.Forms.Control)((WrapControl)CRunner.htControls[parent]).control;
             fparent.Controls.Add(num);
 
             AddEvents(num);

@@ -87,7 +87,7 @@ namespace Dbasic.Controls
 			return new MethodReturn(place);
 		}
 
-		public override void ShortAdd(string s)
+		public void ShortAdd(string s)
 		{
 			Stack stack=new Stack();
 

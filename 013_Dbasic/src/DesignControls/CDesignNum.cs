@@ -83,12 +83,12 @@ namespace Dbasic.DesignControls
             this.frmDesign.ActiveControl = this;
             // The drag state (px, py, mouseMode, mouseDown) is passed by ref so frmDesign can
             // update this control's own fields.
-            this.frmDesign.mMouseDown((IDesignControl) this, ref this.px, ref this.py, e, ref this.mouseMode, ref this.mouseDown);
+            this.frmDesign.mMouseDown(this, ref this.px, ref this.py, e, ref this.mouseMode, ref this.mouseDown);
         }
 
         private void CDesignButton_MouseMove(object sender, MouseEventArgs e)
         {
-            this.frmDesign.mMouseMove((IDesignControl) this, ref this.px, ref this.py, e.X, e.Y, ref this.mouseMode, ref this.mouseDown, ref this.mouseMove);
+            this.frmDesign.mMouseMove(this, ref this.px, ref this.py, e.X, e.Y, ref this.mouseMode, ref this.mouseDown, ref this.mouseMove);
         }
 
         private void CDesignButton_MouseUp(object sender, MouseEventArgs e)

@@ -104,7 +104,7 @@ namespace Dbasic.DesignControls
             this.frmDesign.ActiveControl = this;
             // The drag state fields are passed by ref so that frmDesign keeps the move and resize
             // state on this control between events.
-            this.frmDesign.mMouseDown((IDesignControl)this, ref px, ref py, e, ref mouseMode, ref mouseDown);
+            this.frmDesign.mMouseDown(this, ref px, ref py, e, ref mouseMode, ref mouseDown);
 
 
             return;
@@ -112,7 +112,7 @@ namespace Dbasic.DesignControls
 
         private void CDesignButton_MouseMove(object sender, MouseEventArgs e)
         {
-            this.frmDesign.mMouseMove((IDesignControl)this, ref px, ref py, e.X, e.Y, ref mouseMode, ref mouseDown, ref mouseMove);
+            this.frmDesign.mMouseMove(this, ref px, ref py, e.X, e.Y, ref mouseMode, ref mouseDown, ref mouseMove);
             return;
         }
 

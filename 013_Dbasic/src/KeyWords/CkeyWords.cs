@@ -28,6 +28,19 @@ namespace Dbasic.KeyWords
 			return Method(place, ref locals);
 		}
 
+		/// <summary>
+		/// The compiler of the current build; CRunner has one only while a build runs.
+		/// </summary>
+		protected CMesharsher CMesharsher
+		{
+			get { return CRunner.CMesharsher; }
+		}
+
+		protected Word GetWord(int lineI, int wordI)
+		{
+			return CRunner.GetWord(lineI, wordI);
+		}
+
 
 
 		/// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using Dbasic.Other;
-using Dbasic.Database;
-using Dbasic.UserFunctions;
 using Dbasic.KeyWords;
 using Microsoft.CSharp;
 

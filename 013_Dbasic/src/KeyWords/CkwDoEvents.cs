@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Text;
 using Dbasic.Other;
-using Dbasic.Database;
-using Dbasic.UserFunctions;
 using Dbasic.KeyWords;
 using Microsoft.CSharp;
 

@@ -22,6 +22,14 @@ namespace Dbasic.KeyWords
 		/// </summary>
 		public override MethodReturn Method(Place place, ref Locals locals)
 		{
+			return MethodHelper(place, ref locals, false);
+		}
+
+		/// <summary>
+		/// fullName gives the name with its module (CkwSenderFullName).
+		/// </summary>
+		public MethodReturn MethodHelper(Place place, ref Locals locals, bool fullName)
+		{
 			string sender = (string)locals.Reg["sender"];
 
 			if (CRunner.CheckNextWord(place))
@@ -52,10 +60,18 @@ namespace Dbasic.KeyWords
 			}
 
 			// Sender names are stored in fixed form internally; the script sees the unfixed name.
-			return new MethodReturn(place, CRunner.UnfixModuleNames(sender), 0);
+			return new MethodReturn(place, fullName ? CRunner.ReturnFullName(sender) : CRunner.UnfixModuleNames(sender), 0);
 		}
 
 		public override void TzorCodeKatan(System.Text.StringBuilder data, ref Place place, bool rString)
+		{
+			TzorHelper(data, ref place, rString, "UnfixModuleName");
+		}
+
+		/// <summary>
+		/// methodName is the Other method that turns the sender into the name returned.
+		/// </summary>
+		public void TzorHelper(System.Text.StringBuilder data, ref Place place, bool rString, string methodName)
 		{
             if (CRunner.CheckNextWord(place))
 			{
@@ -93,10 +109,10 @@ namespace Dbasic.KeyWords
 
 				}
 				else
-					data.Append("Other.UnfixModuleName(sender.Substring(1,sender.Length-1))");
+					data.Append("Other." + methodName + "(sender.Substring(1,sender.Length-1))");
 			}
 			else
-				data.Append("Other.UnfixModuleName(sender.Substring(1,sender.Length-1))");
+				data.Append("Other." + methodName + "(sender.Substring(1,sender.Length-1))");
 
 		}
 	}

@@ -41,7 +41,7 @@ namespace Dbasic.Other
         {
             // This is the page's own dictionary, so clearing and refilling it here replaces what
             // the rest of the editor sees for this page. Lookups use the lower-cased control name.
-            Dictionary<string, List<SProperties>> htControls = page.htIControls;
+            System.Collections.Hashtable htControls = page.htIControls;
             List<string> ctlNames = new List<string>();
             htControls.Clear();
             // n starts at -1 so the first search begins at index 0.

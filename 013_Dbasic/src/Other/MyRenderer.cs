@@ -64,13 +64,13 @@ namespace Dbasic.Other
 		}
 		
 
-		private	void drawSpan(SpanIndicator si, Brush brush, Graphics g,ScrollBar scrollBar)
+		private	void drawSpan(SpanIndicator si, Brush brush, Graphics g,QuaneniaSoftware.WinUICore.ScrollBar scrollBar)
 		{
 			int siLine=form1.currentPage.textBox1.SelectedView.OffsetToPosition(si.TextRange.FirstOffset).Line;
 			
 			drawSpan(siLine,brush,g,scrollBar);
 		}
-		private	void drawSpan(int siLine, Brush brush, Graphics g,ScrollBar scrollBar)
+		private	void drawSpan(int siLine, Brush brush, Graphics g,QuaneniaSoftware.WinUICore.ScrollBar scrollBar)
 		{
 			int count=form1.currentPage.textBox1.SelectedView.DisplayLines.Count;
 			// Fraction of the way down the document, e.g. line 50 of 101 display lines gives 0.5.

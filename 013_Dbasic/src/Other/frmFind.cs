@@ -9,7 +9,7 @@ namespace Dbasic.Other
 	/// <summary>
 	/// Find dialog box.
 	/// </summary>
-	public class frmFind : Form
+	public class FindReplaceForm : Form
 	{
 		TextBox txtFind;
 		Label label1;
@@ -21,18 +21,35 @@ namespace Dbasic.Other
 		Button btnReplaceAll;
 		CheckBox chkSelection;
 		Form1 form1;
+		QuaneniaSoftware.SyntaxEditor.FindReplaceOptions options;
 		System.ComponentModel.Container components = null;
 
 		
-		public frmFind(Form1 form1,string selectedString)
+		/// <summary>
+		/// The search always runs on form1.textBox1, the editor of the current page.
+		/// </summary>
+		public FindReplaceForm(QuaneniaSoftware.SyntaxEditor.SyntaxEditor editor,QuaneniaSoftware.SyntaxEditor.FindReplaceOptions options,Form1 form1)
 		{
 			InitializeComponent();
-			// Only single-line selections prefill the search box.
-			if (selectedString.IndexOf("\n")==-1)
-			{
-				txtFind.Text=selectedString;
-			}
+			this.options=options;
 			this.form1=form1;
+		}
+
+		/// <summary>
+		/// FindText follows the search box, so F3 in the editor can repeat the search.
+		/// </summary>
+		public QuaneniaSoftware.SyntaxEditor.FindReplaceOptions Options
+		{
+			set
+			{
+				options=value;
+				// Only single-line selections prefill the search box.
+				if (options.FindText.Length>0 && options.FindText.IndexOf("\n")==-1)
+				{
+					txtFind.Text=options.FindText;
+				}
+				options.FindText=txtFind.Text;
+			}
 		}
 
 		
@@ -50,7 +67,6 @@ namespace Dbasic.Other
 		
 		private void InitializeComponent()
 		{
-			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(frmFind));
 			this.txtFind = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.btnFindNext = new System.Windows.Forms.Button();
@@ -85,7 +101,7 @@ namespace Dbasic.Other
 			this.btnFindNext.Size = new System.Drawing.Size(88, 24);
 			this.btnFindNext.TabIndex = 2;
 			this.btnFindNext.Text = "Find Next (F3)";
-			this.btnFindNext.Click += new System.EventHandler(this.btnFindNext_Click);
+			this.btnFindNext.Click += new System.EventHandler(this.findButton_Click);
 			// 
 			// txtReplace
 			// 
@@ -153,7 +169,6 @@ namespace Dbasic.Other
 			this.Controls.Add(this.txtFind);
 			this.Controls.Add(this.btnFindNext);
 			this.Controls.Add(this.label1);
-			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.KeyPreview = true;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -168,7 +183,7 @@ namespace Dbasic.Other
 		/// <summary>
 		/// Click for find next button.
 		/// </summary>
-		public void btnFindNext_Click(object sender,EventArgs e)
+		public void findButton_Click(object sender,EventArgs e)
 		{
 			Find(false);
 		}
@@ -181,6 +196,7 @@ namespace Dbasic.Other
 			QuaneniaSoftware.SyntaxEditor.Selection sel= form1.textBox1.SelectedView.Selection;
 			string text=form1.textBox1.Text;
 			string word=txtFind.Text;
+			options.FindText=word;
 			if (replace)
 			{
 				// Replacing needs a non-empty replacement text; otherwise nothing happens.
@@ -298,7 +314,7 @@ namespace Dbasic.Other
 		{
 			if (e.KeyCode==System.Windows.Forms.Keys.F3)
 			{
-				btnFindNext_Click(null,null);
+				findButton_Click(null,null);
 			}
 		}
 	}

@@ -15,16 +15,21 @@ namespace Dbasic.KeyWords.AddObjects
 			return new MethodReturn(CRunner.CArrayList.addArrayList(place, ref locals).place);
 		}
 
-		/// <summary>
-		/// Emits a block that creates an ArrayList and registers it under "_" plus the lowercased
-		/// name, replacing any earlier entry.
-		/// </summary>
 		public override void TzorCodeKatan(StringBuilder data, ref Place place, bool rString)
+		{
+			AddRegularObject("ArrayList", data, ref place, rString, CRunner);
+		}
+
+		/// <summary>
+		/// Emits a block that creates an object of the given type (ArrayList, Stack) and registers
+		/// it under "_" plus the lowercased name, replacing any earlier entry.
+		/// </summary>
+		public static void AddRegularObject(string type, StringBuilder data, ref Place place, bool rString, CRunner CRunner)
 		{
 
 			data.Append("{\r\n");
 			place.WordI++;
-			data.Append("ArrayList btn = new ArrayList();\r\n");
+			data.Append(type + " btn = new " + type + "();\r\n");
 			// The variable is named after the line index, so _12 for line 12; the surrounding
 			// braces keep it from clashing with other statements.
 			string s = "_" + place.LineI.ToString(CRunner.cul);

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using Dbasic.Other;
-using Dbasic.Database;
 using Dbasic.KeyWords;
 
 namespace Dbasic.KeyWords.Time

@@ -1,0 +1,362 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using QuaneniaSoftware.SyntaxEditor;
+using Dbasic.Other;
+
+namespace Dbasic
+{
+	public partial class Form1 : System.Windows.Forms.Form
+	{
+		public static string MainName = "Main";
+		public static string commandLineFile = "";
+		public static bool needToSave = false;
+		public static bool blnCheckUnassigned = false;
+		public static bool blnIncludeKeywordsAutoComplete = false;
+		public static string includedText = "";
+
+		// Auto-complete reads these. SwitchTab points them at the current page's lists.
+		public static ArrayList intellipromptControls = new ArrayList();
+		public static ArrayList intellipromptSubs = new ArrayList();
+		public static ArrayList intellipromptGlobals = new ArrayList();
+		public static ArrayList intellipromptObjects = new ArrayList();
+		public static Hashtable intelliLowerCaseGlobals = new Hashtable();
+		// One item for each module, and the keywords of the language file.
+		public static ArrayList intellipromptModules = new ArrayList();
+		public static ArrayList intellpromptKeywords = new ArrayList();
+
+		/// <summary>
+		/// True while a program runs or compiles. Entering it reads the options and breakpoints
+		/// the run uses and shows the watches panel; leaving it ends break mode.
+		/// </summary>
+		public bool DebugMode
+		{
+			get { return blnDebugMode; }
+			set
+			{
+				// The program's thread leaves debug mode through EndProgram on the UI thread.
+				if (!value && InvokeRequired)
+				{
+					BeginInvoke(doEndProgram);
+					return;
+				}
+				blnDebugMode = value;
+				if (value)
+				{
+					blnCheckUnassigned = mnuCheckUnassigned.Checked;
+					LocateBreakPointsFromCodeMode();
+				}
+				else
+					BreakMode = false;
+				pnlDebug.Visible = value;
+			}
+		}
+
+		public bool BreakMode
+		{
+			get { return blnBreakMode; }
+			set { blnBreakMode = value; }
+		}
+
+		public string Status
+		{
+			get { return statusBarPanel2.Text; }
+			set { statusBarPanel2.Text = value; }
+		}
+
+		public string IconFile
+		{
+			get { return iconFile; }
+			set { iconFile = value; }
+		}
+
+		public static void ShowSourceError(string s, Exception e)
+		{
+			if (e != null)
+				s += "\r\n" + e.Message;
+			ShowSourceError(s);
+		}
+
+		/// <summary>
+		/// Creates an empty module with its tree node and completion item. An accessible module
+		/// gets a tab; with select it becomes the current page.
+		/// </summary>
+		public CCodePage CreateNewModule(string name, bool accessible, bool select)
+		{
+			CCodePage page = new CCodePage(name, this);
+			page.pageDesignText = "Sub designer\r\nEnd Sub\r\n";
+			page.tree = new TreeNode(name, 51, 51);
+			page.tree.Nodes.Add(new TreeNode("Subs", 15, 15));
+			page.tree.Nodes.Add(new TreeNode("Controls", 30, 30));
+			page.tree.Nodes.Add(new TreeNode("Objects", 30, 30));
+			page.tree.Nodes.Add(new TreeNode("Global Variables", 11, 11));
+			tvSubs.Nodes.Add(page.tree);
+			htCodePages.Add(page.nameToLower, page);
+			intellipromptModules.Add(new IntelliPromptMemberListItem(name, 19, "Module"));
+			if (accessible)
+				page.MakeAccessible(tbc);
+			if (select)
+				SwitchTab(page);
+			return page;
+		}
+
+		/// <summary>
+		/// Loads the module file that SaveModule wrote as name.bas in the project folder.
+		/// </summary>
+		public void LoadExistingModule(string name, bool accessible, bool select)
+		{
+			using (StreamReader sr = new StreamReader(Path.Combine(CRunner.b4pDir, name + ".bas"), Encoding.UTF8))
+			{
+				CCodePage page = CreateNewModule(name, accessible, select);
+				int count = int.Parse(sr.ReadLine(), CRunner.cul);
+				for (int i = 0; i <= count; i++)
+				{
+					page.alForms.Add(sr.ReadLine());
+				}
+				count = int.Parse(sr.ReadLine(), CRunner.cul);
+				for (int i = 0; i < count; i++)
+				{
+					string line = sr.ReadLine();
+					int colon = line.IndexOf(':');
+					AddUIObjects(line.Substring(0, colon), line.Substring(colon + 1), page);
+				}
+				string text = sr.ReadToEnd();
+				int endOfDesign = text.IndexOf("@EndOfDesignText@");
+				page.pageDesignText = text.Substring(0, endOfDesign);
+				page.Text = text.Substring(endOfDesign + 19);
+				RefreshControls(page);
+				RefreshTreeViewObjects(page, false);
+				RefreshTreeViewObjects(page, true);
+			}
+		}
+
+		/// <summary>
+		/// Writes a module the way SaveFile writes the main module: forms, objects, design text
+		/// and code, without the project-wide lines.
+		/// </summary>
+		public void SaveModule(string path, CCodePage page)
+		{
+			using (StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8))
+			{
+				sw.WriteLine((page.alForms.Count - 1).ToString(CRunner.cul));
+				foreach (string form in page.alForms)
+				{
+					sw.WriteLine(form);
+				}
+				sw.WriteLine(page.htObjects.Count.ToString(CRunner.cul));
+				foreach (DictionaryEntry de in page.htObjects)
+				{
+					ObjectsUI obj = (ObjectsUI)de.Value;
+					sw.WriteLine(obj.UpperCaseName + ":" + obj.className);
+				}
+				sw.Write(page.pageDesignText);
+				sw.Write("@EndOfDesignText@\r\n");
+				sw.Write(page.Text.Replace("\n", "\r\n"));
+			}
+		}
+
+		public void AddUIObjects(string name, string className, CCodePage page)
+		{
+			ObjectsUI obj = new ObjectsUI();
+			obj.className = className;
+			obj.desc = (Hashtable)htObjectsDescs[className];
+			obj.fields = (ArrayList)htObjectsFields[className];
+			obj.UpperCaseName = name;
+			page.htObjects[name.ToLower(CRunner.cul)] = obj;
+		}
+
+		/// <summary>
+		/// Rebuilds the page's "Objects" tree node, or with intelliprompt its completion list of
+		/// objects.
+		/// </summary>
+		public void RefreshTreeViewObjects(CCodePage page, bool intelliprompt)
+		{
+			ArrayList al = new ArrayList();
+			if (intelliprompt)
+				page.intellipromptObjects.Clear();
+			foreach (DictionaryEntry de in page.htObjects)
+			{
+				ObjectsUI obj = (ObjectsUI)de.Value;
+				if (intelliprompt)
+					page.intellipromptObjects.Add(new IntelliPromptMemberListItem(obj.UpperCaseName, 30, obj.className));
+				else
+					al.Add(obj.UpperCaseName + " : " + obj.className);
+			}
+			if (intelliprompt)
+				return;
+			page.tree.Nodes[2].Nodes.Clear();
+			al.Sort(compare);
+			foreach (string s in al)
+			{
+				page.tree.Nodes[2].Nodes.Add(new TreeNode(s, 30, 30));
+			}
+		}
+
+		/// <summary>
+		/// Reads the classes of the included desktop libraries, named as CRunner.LoadAssemblies
+		/// names them, into the member lists and descriptions that objects use for auto-complete.
+		/// </summary>
+		public void LoadAssembliesDescription()
+		{
+			htObjectsDescs = new Hashtable();
+			htObjectsFields = new Hashtable();
+			BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
+			foreach (string s in frmInclude.alDesktop)
+			{
+				if (Path.GetExtension(s).ToLower(CRunner.cul) != ".dll")
+					continue;
+				try
+				{
+					Assembly assembly = Assembly.LoadFrom(Path.Combine(CRunner.b4pDir, s));
+					foreach (Type type in assembly.GetTypes())
+					{
+						if (type.Name.StartsWith("_"))
+							continue;
+						Hashtable desc = new Hashtable();
+						ArrayList fields = new ArrayList();
+						int n = 1;
+						foreach (ConstructorInfo ci in type.GetConstructors(flags))
+						{
+							AddMethodDescription("New" + n.ToString(CRunner.cul), ci.GetParameters(), desc, fields);
+							n++;
+						}
+						foreach (MethodInfo mi in type.GetMethods(flags))
+						{
+							if (mi.Name.StartsWith("get") || mi.Name.StartsWith("set") || mi.Name.StartsWith("add")
+								|| mi.Name.StartsWith("remove") || mi.Name == "Dispose")
+								continue;
+							string name = mi.Name;
+							// Overloads are numbered: name, name2, name3...
+							if (desc.Contains(name.ToLower(CRunner.cul)))
+							{
+								int i;
+								for (i = 2; i < 100; i++)
+								{
+									if (!desc.Contains((name + i.ToString(CRunner.cul)).ToLower(CRunner.cul)))
+										break;
+								}
+								name += i.ToString(CRunner.cul);
+							}
+							AddMethodDescription(name, mi.GetParameters(), desc, fields);
+						}
+						foreach (PropertyInfo pi in type.GetProperties(flags))
+						{
+							string io = " [O]";
+							if (pi.CanRead && pi.CanWrite)
+								io = " [I/O]";
+							else if (pi.CanWrite)
+								io = " [I]";
+							fields.Add(new SProperties(pi.Name + io, pi.Name.ToLower(CRunner.cul)));
+						}
+						foreach (FieldInfo fi in type.GetFields(flags))
+						{
+							fields.Add(new SProperties(fi.Name + (fi.IsInitOnly || fi.IsLiteral ? " [O]" : " [I/O]"), fi.Name.ToLower(CRunner.cul)));
+						}
+						htObjectsDescs[type.Name] = desc;
+						htObjectsFields[type.Name] = fields;
+					}
+				}
+				catch
+				{
+					// A library that cannot be read gives no descriptions.
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lists a method as "Name() [M]" when it takes parameters, else "Name [M]", and keeps
+		/// "Name (Type name, ...)" as its description under the lower-cased name.
+		/// </summary>
+		private static void AddMethodDescription(string name, ParameterInfo[] parameters, Hashtable desc, ArrayList fields)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (ParameterInfo pi in parameters)
+			{
+				if (sb.Length > 0)
+					sb.Append(", ");
+				sb.Append(pi.ParameterType.Name + " " + pi.Name);
+			}
+			desc[name.ToLower(CRunner.cul)] = name + " (" + sb.ToString() + ")";
+			fields.Add(new SProperties(name + (parameters.Length > 0 ? "() [M]" : " [M]"), name.ToLower(CRunner.cul)));
+		}
+
+		/// <summary>
+		/// Makes page the current page: its editor, document, completion lists and forms menu.
+		/// A hidden module gets its tab back.
+		/// </summary>
+		public void SwitchTab(CCodePage page)
+		{
+			if (!page.IsAccessible)
+				page.MakeAccessible(tbc);
+			currentPage = page;
+			textBox1 = page.textBox1;
+			doc = page.doc;
+			intellipromptControls = page.intellipromptControls;
+			intellipromptSubs = page.intellipromptSubs;
+			intellipromptGlobals = page.intellipromptGlobals;
+			intellipromptObjects = page.intellipromptObjects;
+			intelliLowerCaseGlobals = page.intelliLowerCaseGlobals;
+			tbc.SelectedTab = page.tabPage;
+			MenuFormRefresh();
+		}
+
+		private void tbc_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			// A tab is being added while MakeAccessible has not finished, or the tabs were cleared.
+			myTabPage tab = (myTabPage)tbc.SelectedTab;
+			if (tab != null && tab.father != currentPage && tab.father.IsAccessible)
+				SwitchTab(tab.father);
+		}
+
+		private void tbc_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Right)
+				return;
+			for (int i = 0; i < tbc.TabCount; i++)
+			{
+				if (tbc.GetTabRect(i).Contains(e.X, e.Y))
+				{
+					tbc.SelectedIndex = i;
+					ctxtMenuTabs.Show(tbc, new Point(e.X, e.Y));
+					return;
+				}
+			}
+		}
+
+		private void timer1_Tick(object sender, EventArgs e)
+		{
+			// Started by a click in the sub tree: the editor gets the focus once the click is over.
+			timer1.Enabled = false;
+			textBox1.Focus();
+		}
+
+		private void mnuAutoCaseCorrect_Click(object sender, EventArgs e)
+		{
+			mnuAutoCaseCorrect.Checked = !mnuAutoCaseCorrect.Checked;
+			CCodePage.autoCaseCorrect = mnuAutoCaseCorrect.Checked;
+			SendPropertyToPages(false, "AutoCaseCorrectEnabled", mnuAutoCaseCorrect.Checked);
+		}
+
+		private void mnuIncludeKeywordsAutoComplete_Click(object sender, EventArgs e)
+		{
+			mnuIncludeKeywordsAutoComplete.Checked = !mnuIncludeKeywordsAutoComplete.Checked;
+			blnIncludeKeywordsAutoComplete = mnuIncludeKeywordsAutoComplete.Checked;
+		}
+
+		/// <summary>
+		/// An exception that reaches the program's message loop ends the program, as an error
+		/// in RunProgram does.
+		/// </summary>
+		private void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+		{
+			if (!CRunner.blnQuitFlag)
+				MessageBox.Show(e.Exception.Message);
+			CRunner.CloseProgram();
+		}
+	}
+}
