@@ -121,7 +121,7 @@ namespace Dbasic
         public SolidBrush foreBrush = new SolidBrush(Color.Violet);
 
         public Hashtable htGeneralKW = new Hashtable();
-        public CkeyWords[] keyWords= new CkeyWords[135];
+        public CkeyWords[] keyWords= new CkeyWords[139];
         public ArrayList alGotoWords;
         public string objectsText;
         public CBuildDesigner CBuildDesigner;
@@ -307,6 +307,12 @@ namespace Dbasic
             htKeyWords.Add("getrgb", 130);
             htKeyWords.Add("array", 131);
             htKeyWords.Add("_FixRuntimeControlNames", 132);
+            htKeyWords.Add("addhashtable", 133);
+            htKeyWords.Add("addstack", 134);
+            htKeyWords.Add("screenscalex", 135);
+            htKeyWords.Add("screenscaley", 136);
+            htKeyWords.Add("fileflush", 137);
+            htKeyWords.Add("senderfullname", 138);
 
             // Each slot index must equal the number given to that keyword in htKeyWords. Slots 8
             // and 131 stay null, and RunCode looks up keyWords[KeyWord] directly.
@@ -442,6 +448,12 @@ namespace Dbasic
             keyWords[130] = new KeyWords.CkwGetRGB(this);
             keyWords[131] = null;
             keyWords[132] = new KeyWords.AddObjects.CkwFixRuntimeControlsName(this);
+            keyWords[133] = new KeyWords.AddObjects.CkwAddHashtable(this);
+            keyWords[134] = new KeyWords.AddObjects.CkwAddStack(this);
+            keyWords[135] = new KeyWords.CkwScreenScaleX(this);
+            keyWords[136] = new KeyWords.CkwScreenScaleY(this);
+            keyWords[137] = new KeyWords.CFiles.CkwFileFlush(this);
+            keyWords[138] = new KeyWords.CkwSenderFullName(this);
 
             // This maps each block opener to the word that closes it.
             this.htLoops.Add("sub", "end sub");
@@ -696,6 +708,7 @@ namespace Dbasic
                                         goto For;
                                     }
                                     firstWordPlace = place.WordI+1;
+                                    value = null;
                                 }
                                 else
                                 {
@@ -795,7 +808,7 @@ namespace Dbasic
                                 if (subHeaderWord.KeyWord < 0)
                                 {
                                     //find parameters in sub call and insert to sublocals
-                                    for (int i = 0; i < -subHeaderWord.KeyWord; i++)
+                                    for (int i = 0, n = -subHeaderWord.KeyWord; i < n; i++)
                                     {
                                         place.WordI++;
                                         RunReturn rr2 = RunCode(place,true,true,ref locals);
@@ -1053,7 +1066,6 @@ namespace Dbasic
                                 }
                                 // ReturnPlace is the position of the return keyword. The word
                                 // after it is evaluated as the value of the sub.
-                                ReturnPlace.WordI++;
                                 rrFinal = RunCode(ReturnPlace, true, true, ref NewLocals);
                                 retValue = rrFinal.vString;
                             }
@@ -1345,10 +1357,12 @@ namespace Dbasic
             shownForm = null;
             returnObject = null;
             Cursor.Current = Cursors.Default;
-            // The message loop is ended only on the thread named "B4P".
+            // The message loop is ended only on the thread named "B4P", and only if it runs one
+            // (under Mono ExitThread with no loop of its own ends the IDE's loop).
             if (Thread.CurrentThread.Name == "B4P")
             {
-                Application.ExitThread(); 
+                if (Application.MessageLoop)
+                    Application.ExitThread(); 
                 form1.textBox1.Invoke(form1.doEndProgram);
             }
         }

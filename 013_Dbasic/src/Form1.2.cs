@@ -85,9 +85,11 @@ namespace Dbasic
 				try
 				{
 					Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
-					// Runs a message loop on this background thread until the program exits. An
-					// exception shows the stored error message unless the quit flag was set.
-					System.Windows.Forms.Application.Run();
+					// Runs a message loop on this background thread until the program exits, on the
+					// shown form as the compiled program does (under Mono, ExitThread from a loop with
+					// no form ends the IDE's loop instead). An exception shows the stored error message
+					// unless the quit flag was set.
+					System.Windows.Forms.Application.Run(CRunner.shownForm);
 				}
 				catch
 				{

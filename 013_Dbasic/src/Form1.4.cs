@@ -46,6 +46,18 @@ namespace Dbasic
 				Form1.ShowSourceError(ex.Message.ToString(CRunner.cul));
 			}
 		}
+		private void mnuAddToThisModule_Click(object sender, System.EventArgs e)
+		{
+			new frmDesign(this, this.currentPage).ShowDialog();
+		}
+		private void mnuAddToNewModule_Click(object sender, System.EventArgs e)
+		{
+			// The new module becomes the current page; Cancel leaves the page as it was.
+			CCodePage page = this.currentPage;
+			mnuAddNewModule_Click(sender, e);
+			if (this.currentPage != page)
+				new frmDesign(this, this.currentPage).ShowDialog();
+		}
 
 		public String fileName
 		{
@@ -100,7 +112,7 @@ namespace Dbasic
 		{
 			subName = subName.ToLower(CRunner.cul);
 			
-			String source = textBox1.Text.ToLower(CRunner.cul);
+			String source = currentPage.Text.ToLower(CRunner.cul);
 			bool found = false;
 			int pos = source.IndexOf("sub");
 			while ((pos > -1) && (pos < (source.Length)))

@@ -94,7 +94,7 @@ namespace Dbasic
 				while(mnuFile.MenuItems.Count > pos + 1) { mnuFile.MenuItems.RemoveAt(mnuFile.MenuItems.Count - 1); }
 				//add new items.
 				for(int n = recentFiles.Count - 1; n >= 0; n--) {
-					string fn = (string) recentFiles[n];
+					string fn = ((string) recentFiles[n]).Replace('/', '\\');
 					// The label is the last folder plus the file name, for example
 					// "C:\a\proj\x.sbp" gives "proj\x.sbp". A path with one backslash is shown
 					// whole.
@@ -116,7 +116,7 @@ namespace Dbasic
 					// Entries are matched by label, not full path, so two files with the same
 					// folder and file name resolve to the earlier entry.
 					for(n = 0; n < 4; n++) {
-						string fn = (string) recentFiles[n];
+						string fn = ((string) recentFiles[n]).Replace('/', '\\');
 						int pos2 = fn.LastIndexOf("\\");
 						pos2 = fn.LastIndexOf("\\", pos2 - 1);
 						string fn2 = fn.Substring(pos2 + 1, fn.Length - pos2 - 1);
@@ -189,12 +189,12 @@ namespace Dbasic
 			if(!dontSwitchTab && l.page != currentPage) { SwitchTab(l.page); }
 			dontSwitchTab = false;
 			// If the statement offset is past the end of the page text, the pause is not shown.
-			if(pos > l.page.textBox1.Text.Length) { return; }
+			if(pos > l.page.Text.Length) { return; }
 			// Walks back to the start of the line, so the highlight runs from there to the
 			// statement offset.
 			while(pos > 0) {
 				pos--;
-				if(l.page.textBox1.Text[pos] == '\n') { pos++; break; }
+				if(l.page.Text[pos] == '\n') { pos++; break; }
 			}
 
 			watches[0] = this.txtVar1.Text;
@@ -372,16 +372,15 @@ namespace Dbasic
 		try{
 			doc.SpanIndicatorLayers["Current statement"].Clear();
 			if(tdB4P != null && tdB4P.IsAlive){
+				this.CRunner.blnReturnFlag = true;
+				this.CRunner.blnQuitFlag = true;
 				ThreadState st= tdB4P.ThreadState;
 				st= (ThreadState)(st - ( st &  ThreadState.Background ));
 				if(st == ThreadState.Suspended || st== ThreadState.SuspendRequested)
 				{
-					// The thread is resumed before the quit flags are set.
 					tdB4P.Resume();
 				}
 
-				this.CRunner.blnReturnFlag = true;
-				this.CRunner.blnQuitFlag = true;
 				// BeginInvoke runs the close on the thread that created mainForm.
 				if(this.CRunner.mainForm != null)	{ this.CRunner.mainForm.BeginInvoke(doCloseMainForm); }
 			}}

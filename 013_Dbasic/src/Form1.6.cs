@@ -89,6 +89,7 @@ namespace Dbasic
 		public CCodePage CreateNewModule(string name, bool accessible, bool select)
 		{
 			CCodePage page = new CCodePage(name, this);
+			htCodePages.Add(page.nameToLower, page);
 			page.pageDesignText = "Sub designer\r\nEnd Sub\r\n";
 			page.tree = new TreeNode(name, 51, 51);
 			page.tree.Nodes.Add(new TreeNode("Subs", 15, 15));
@@ -96,7 +97,6 @@ namespace Dbasic
 			page.tree.Nodes.Add(new TreeNode("Objects", 30, 30));
 			page.tree.Nodes.Add(new TreeNode("Global Variables", 11, 11));
 			tvSubs.Nodes.Add(page.tree);
-			htCodePages.Add(page.nameToLower, page);
 			intellipromptModules.Add(new IntelliPromptMemberListItem(name, 19, "Module"));
 			if (accessible)
 				page.MakeAccessible(tbc);
@@ -168,6 +168,8 @@ namespace Dbasic
 			obj.fields = (ArrayList)htObjectsFields[className];
 			obj.UpperCaseName = name;
 			page.htObjects[name.ToLower(CRunner.cul)] = obj;
+			if (page == currentPage)
+				RefreshObjectsMenu();
 		}
 
 		/// <summary>
@@ -205,6 +207,7 @@ namespace Dbasic
 		{
 			htObjectsDescs = new Hashtable();
 			htObjectsFields = new Hashtable();
+			mnuAddObject.MenuItems.Clear();
 			BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
 			foreach (string s in frmInclude.alDesktop)
 			{
@@ -259,6 +262,8 @@ namespace Dbasic
 						}
 						htObjectsDescs[type.Name] = desc;
 						htObjectsFields[type.Name] = fields;
+						if (type.IsPublic)
+							mnuAddObject.MenuItems.Add(new QuaneniaSoftware.WinUICore.OwnerDrawMenuItem(type.Name, new EventHandler(mnuAddObjectItem_Click)));
 					}
 				}
 				catch
@@ -266,6 +271,45 @@ namespace Dbasic
 					// A library that cannot be read gives no descriptions.
 				}
 			}
+			mnuAddObject.Enabled = mnuAddObject.MenuItems.Count > 0;
+		}
+
+		/// <summary>
+		/// Add Object: a new object of the chosen class in the current module. The name offered is
+		/// the one the designer gives a new control: the class name and the first free number.
+		/// </summary>
+		private void mnuAddObjectItem_Click(object sender, EventArgs e)
+		{
+			string className = ((MenuItem)sender).Text;
+			int n = 1;
+			while (currentPage.htObjects.Contains((className + n.ToString(CRunner.cul)).ToLower(CRunner.cul)))
+				n++;
+			if (new frmGridSize("Add Object", className + n.ToString(CRunner.cul), "Object name:").ShowDialog(this) == DialogResult.Cancel)
+				return;
+			AddUIObjects(frmGridSize.stringReturnValue, className, currentPage);
+			RefreshTreeViewObjects(currentPage, false);
+			RefreshTreeViewObjects(currentPage, true);
+			needToSave = true;
+		}
+
+		private void mnuRemoveObjectItem_Click(object sender, EventArgs e)
+		{
+			currentPage.htObjects.Remove(((MenuItem)sender).Text.ToLower(CRunner.cul));
+			RefreshTreeViewObjects(currentPage, false);
+			RefreshTreeViewObjects(currentPage, true);
+			RefreshObjectsMenu();
+			needToSave = true;
+		}
+
+		/// <summary>
+		/// Remove Object lists the objects of the current module.
+		/// </summary>
+		private void RefreshObjectsMenu()
+		{
+			mnuRemoveObject.MenuItems.Clear();
+			foreach (DictionaryEntry de in currentPage.htObjects)
+				mnuRemoveObject.MenuItems.Add(new QuaneniaSoftware.WinUICore.OwnerDrawMenuItem(((ObjectsUI)de.Value).UpperCaseName, new EventHandler(mnuRemoveObjectItem_Click)));
+			mnuRemoveObject.Enabled = currentPage.htObjects.Count > 0;
 		}
 
 		/// <summary>
@@ -303,6 +347,7 @@ namespace Dbasic
 			intelliLowerCaseGlobals = page.intelliLowerCaseGlobals;
 			tbc.SelectedTab = page.tabPage;
 			MenuFormRefresh();
+			RefreshObjectsMenu();
 		}
 
 		private void tbc_SelectedIndexChanged(object sender, EventArgs e)
@@ -326,6 +371,50 @@ namespace Dbasic
 					return;
 				}
 			}
+		}
+
+		private void mnuAddNewModule_Click(object sender, EventArgs e)
+		{
+			if (new frmGridSize("Add New Module", "", "Module name:").ShowDialog(this) == DialogResult.Cancel)
+				return;
+			CreateNewModule(frmGridSize.stringReturnValue, true, true);
+			needToSave = true;
+		}
+
+		/// <summary>
+		/// Renames the current module; the main module keeps its name, which the .sbp does not store.
+		/// </summary>
+		private void mnuChangeModuleName_Click(object sender, EventArgs e)
+		{
+			if (currentPage.name == MainName || new frmGridSize("Change Module Name", currentPage.name, "Module name:").ShowDialog(this) == DialogResult.Cancel)
+				return;
+			string name = frmGridSize.stringReturnValue;
+			// A name that another module has is refused.
+			CCodePage other = (CCodePage)htCodePages[name.ToLower(CRunner.cul)];
+			if (other != null && other != currentPage)
+				return;
+			for (int i = 0; i < intellipromptModules.Count; i++)
+				if (intellipromptModules[i].ToString() == currentPage.name)
+					intellipromptModules[i] = new IntelliPromptMemberListItem(name, 19, "Module");
+			htCodePages.Remove(currentPage.nameToLower);
+			currentPage.name = name;
+			currentPage.nameToLower = name.ToLower(CRunner.cul);
+			htCodePages.Add(currentPage.nameToLower, currentPage);
+			currentPage.tabPage.Text = name + "                     ";
+			currentPage.tree.Text = name;
+			needToSave = true;
+		}
+
+		/// <summary>
+		/// Takes the current module's tab away (saved as a hidden module); its node in the sub tree
+		/// brings it back.
+		/// </summary>
+		private void mnuHideModule_Click(object sender, EventArgs e)
+		{
+			currentPage.IsAccessible = false;
+			tbc.TabPages.Remove(currentPage.tabPage);
+			SwitchTab((CCodePage)htCodePages[MainName.ToLower(CRunner.cul)]);
+			needToSave = true;
 		}
 
 		private void timer1_Tick(object sender, EventArgs e)

@@ -269,7 +269,9 @@ namespace Dbasic
 				this.mnuAddToThisModule, this.mnuAddToNewModule});
 			this.mnuCreateNewForm.Text = "&Create New Form";
 			this.mnuAddToThisModule.Text = "Add To &This Module";
+			this.mnuAddToThisModule.Click += new System.EventHandler(this.mnuAddToThisModule_Click);
 			this.mnuAddToNewModule.Text = "Add To &New Module";
+			this.mnuAddToNewModule.Click += new System.EventHandler(this.mnuAddToNewModule_Click);
 			// Debug
 			this.mnuDebug.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuRun, this.mnuBuild, this.mnuPause, this.mnuStop, this.menuItem13, this.mnuStep, this.mnuStepOver,
@@ -308,10 +310,13 @@ namespace Dbasic
 				this.mnuAddNewModule, this.mnuAddExistingModule, this.mnuChangeModuleName, this.mnuRemoveModule, this.mnuHideModule});
 			this.menuItem7.Text = "&Modules";
 			this.mnuAddNewModule.Text = "Add &New Module...";
+			this.mnuAddNewModule.Click += new System.EventHandler(this.mnuAddNewModule_Click);
 			this.mnuAddExistingModule.Text = "Add &Existing Module...";
 			this.mnuChangeModuleName.Text = "&Change Module Name...";
+			this.mnuChangeModuleName.Click += new System.EventHandler(this.mnuChangeModuleName_Click);
 			this.mnuRemoveModule.Text = "&Remove Module";
 			this.mnuHideModule.Text = "&Hide Module";
+			this.mnuHideModule.Click += new System.EventHandler(this.mnuHideModule_Click);
 			this.menuItem6.Text = "-";
 			this.mnuChangeFont.Text = "&Font...";
 			this.mnuChangeFont.Click += new System.EventHandler(this.mnuFont_Click);
@@ -356,6 +361,7 @@ namespace Dbasic
 			this.ctxtMenuTabs.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuHideModule2});
 			this.mnuHideModule2.Text = "&Hide Module";
+			this.mnuHideModule2.Click += new System.EventHandler(this.mnuHideModule_Click);
 			// tvSubsCtxtMenu
 			this.tvSubsCtxtMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuTVSubsExpandAll, this.mnuTVSubsCollapseAll});

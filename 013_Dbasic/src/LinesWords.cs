@@ -692,6 +692,8 @@ namespace Dbasic
 				case "form":
 				case "timer":
 				case "object":
+				case "hashtable":
+				case "stack":
 					break;
 				// Other control types also take a parent argument. The same prefix is inserted
 				// after the first top-level comma, with depth tracked through the shared p
@@ -1472,7 +1474,7 @@ namespace Dbasic
 								{
 									if (lastWord1.Value != "(")
 									{
-										if (word.Value != ")" || word.Value != "-")
+										if (word.Value != ")" && word.Value != "-")
 										{
 											if (lastWord1.Value == ")" || word.Value != "(")
 											{

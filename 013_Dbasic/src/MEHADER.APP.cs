@@ -149,6 +149,8 @@ namespace Dbasic
 				System.Diagnostics.Process P = new System.Diagnostics.Process();
 				P.StartInfo.FileName = ilasmFile;
 				P.StartInfo.Arguments = "/quiet \"" + Path.Combine(dirTmp, type + ".il") + "\"";
+				// Mono's ilasm reads the embedded data file from the current folder.
+				P.StartInfo.WorkingDirectory = Path.Combine(Application.CommonAppDataPath, type);
 				P.Start();
 				P.WaitForExit();
 				

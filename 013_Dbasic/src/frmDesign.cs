@@ -1012,6 +1012,24 @@ namespace Dbasic
             mnuProperties_Click();
         }
 
+        /// <summary>
+        /// A new form: not saved yet (oldName is empty), named after the page's other names.
+        /// </summary>
+        public frmDesign(Form1 form1, CCodePage page)
+        {
+            this.page = page;
+            alControls = new ArrayList();
+            menuText = "";
+            pen = new Pen(Color.Black);
+            picFile = "";
+            oldName = "";
+            SharedNew(form1);
+            FindAllNames(page.pageDesignText);
+            name = NextAvailableName("Form");
+            Text = name;
+            mnuProperties_Click();
+        }
+
         private void SharedNew(Form1 form1)
         {
             this.InitializeComponent();
@@ -1049,7 +1067,7 @@ namespace Dbasic
         private void FindAllNames(string s)
         {
             foreach (Match m in regexNames.Matches(s))
-                htNames.Add(m.Value.ToLower(CRunner.cul), null);
+                htNames[m.Value.ToLower(CRunner.cul)] = null;
         }
 
         public void BuildDesigner(string s)

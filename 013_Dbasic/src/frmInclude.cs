@@ -119,7 +119,12 @@ namespace Dbasic
 			if (Path.GetDirectoryName(file) == CRunner.b4pDir || chkCopyLibraries.Checked)
 			{
 				if (Path.GetDirectoryName(file) != CRunner.b4pDir)
+				{
 					File.Copy(file, Path.Combine(CRunner.b4pDir, Path.GetFileName(file)), true);
+					// A library's native stand-in (lib*.so) is loaded from beside the DLL.
+					foreach (string native in Directory.GetFiles(Path.GetDirectoryName(file), "lib*.so"))
+						File.Copy(native, Path.Combine(CRunner.b4pDir, Path.GetFileName(native)), true);
+				}
 				file = Path.GetFileName(file);
 			}
 			if (al.Contains(file))

@@ -17,8 +17,8 @@ namespace Dbasic.DesignControls
         /// </summary>
         private bool mouseDown = false;
         private bool mouseMove = false;
-        private bool enabledVal = false;
-        private bool visibleVal = false;
+        private bool enabledVal = true;
+        private bool visibleVal = true;
         /// <summary>
         /// px and py are drag state that frmDesign.mMouseDown and mMouseMove update by ref.
         /// </summary>

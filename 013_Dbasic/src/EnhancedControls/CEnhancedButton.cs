@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time button. propName returns the name field, which stays null until assigned.
     /// </summary>
-    public class CEnhancedButton:Button, IEnhancedControl
+    public partial class CEnhancedButton:Button, IEnhancedControl
     {
         public string name=null;
 
         public CEnhancedButton()
+        {
+        }
+
+        public CEnhancedButton(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedButton : IText, IEnabled
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "click", "keypress");
+        }
+    }
+#endif
 }

@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time check box. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedCheckBox:CheckBox, IEnhancedControl
+    public partial class CEnhancedCheckBox:CheckBox, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedCheckBox()
+        {
+        }
+
+        public CEnhancedCheckBox(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedCheckBox : IText, IEnabled, IChecked
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "click");
+        }
+    }
+#endif
 }

@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time combo box. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedCombo:ComboBox, IEnhancedControl
+    public partial class CEnhancedCombo:ComboBox, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedCombo()
+        {
+        }
+
+        public CEnhancedCombo(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedCombo : IText, IEnabled
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "selectionchanged", "gotfocus", "lostfocus");
+        }
+    }
+#endif
 }

@@ -9,7 +9,7 @@ namespace Dbasic.EnhancedControls
 	/// lies behind it when Transparent), the bitmap by imageMode, then the centred text. When
 	/// Transparent, the bitmap's top-left pixel colour is see-through.
 	/// </summary>
-	public class CEnhancedImageButton : Control, IImage, IEnhancedControl
+	public partial class CEnhancedImageButton : Control, IImage, IEnhancedControl
 	{
 		public string name = null;
 		public string imageMode = "cnormalimage";
@@ -18,6 +18,10 @@ namespace Dbasic.EnhancedControls
 		private ImageAttributes imageAttr = new ImageAttributes();
 
 		public CEnhancedImageButton()
+		{
+		}
+
+		public CEnhancedImageButton(CRunner runner) : this()
 		{
 		}
 
@@ -102,4 +106,13 @@ namespace Dbasic.EnhancedControls
 
 		#endregion
 	}
+#if DESKTOP || DEVICE
+	public partial class CEnhancedImageButton : IText, IEnabled
+	{
+		public void AddEvents()
+		{
+			CRunner.AddEvents(this, "click", "buttondown", "buttonup");
+		}
+	}
+#endif
 }

@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time label. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedLabel : Label, IEnhancedControl
+    public partial class CEnhancedLabel : Label, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedLabel()
+        {
+        }
+
+        public CEnhancedLabel(CRunner runner)
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,9 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedLabel : IText, IEnabled
+    {
+    }
+#endif
 }

@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time numeric up-down. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedNumUpDown : NumericUpDown, IEnhancedControl
+    public partial class CEnhancedNumUpDown : NumericUpDown, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedNumUpDown()
+        {
+        }
+
+        public CEnhancedNumUpDown(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedNumUpDown : IText, IEnabled
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "valuechanged");
+        }
+    }
+#endif
 }

@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time panel. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedPanel : Panel, IEnhancedControl
+    public partial class CEnhancedPanel : Panel, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedPanel()
+        {
+        }
+
+        public CEnhancedPanel(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedPanel : IText, IEnabled
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "mousedown", "mousemove", "mouseup");
+        }
+    }
+#endif
 }

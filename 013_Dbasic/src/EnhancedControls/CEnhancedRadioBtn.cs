@@ -5,11 +5,15 @@ namespace Dbasic.EnhancedControls
     /// <summary>
     /// Run-time radio button. propName returns name, which is null until assigned.
     /// </summary>
-    public class CEnhancedRadioBtn:RadioButton, IEnhancedControl
+    public partial class CEnhancedRadioBtn:RadioButton, IEnhancedControl
     {
         public string name = null;
 
         public CEnhancedRadioBtn()
+        {
+        }
+
+        public CEnhancedRadioBtn(CRunner runner) : this()
         {
         }
         #region IEnhancedControl Members
@@ -21,4 +25,13 @@ namespace Dbasic.EnhancedControls
 
         #endregion
     }
+#if DESKTOP || DEVICE
+    public partial class CEnhancedRadioBtn : IText, IEnabled, IChecked
+    {
+        public void AddEvents()
+        {
+            CRunner.AddEvents(this, "click");
+        }
+    }
+#endif
 }

@@ -4,11 +4,11 @@ namespace Dbasic.EnhancedControls {
 /// <summary>
 /// Summary description for EnhancedTextBox.
 /// </summary>
-public class CEnhancedTextBox : System.Windows.Forms.TextBox, IEnhancedControl {
+public partial class CEnhancedTextBox : System.Windows.Forms.TextBox, IEnhancedControl {
 	public string name;
 
 	/// <summary>
-	/// Public flag with no reads or writes here; its meaning is set elsewhere.
+	/// IgnoreKey in a keypress sub sets it: the key is not typed.
 	/// </summary>
 	public bool handled;
 
@@ -18,6 +18,19 @@ public class CEnhancedTextBox : System.Windows.Forms.TextBox, IEnhancedControl {
 		this.AcceptsTab = true;
 		this.WordWrap = true;
 	} // CEnhancedTextBox
+
+	public CEnhancedTextBox(CRunner runner) : this()
+	{
+	}
+
+	public bool multiline {
+		get {
+			return this.Multiline;
+		}
+		set {
+			this.Multiline = value;
+		}
+	} // multiline
 
 	#region IEnhancedControl Members
 
@@ -29,4 +42,24 @@ public class CEnhancedTextBox : System.Windows.Forms.TextBox, IEnhancedControl {
 
 	#endregion
 } // CEnhancedTextBox
+#if DESKTOP || DEVICE
+	public partial class CEnhancedTextBox : IText, IEnabled
+	{
+		public void AddEvents()
+		{
+			CRunner.AddEvents(this, "keypress", "gotfocus", "lostfocus");
+		}
+
+		/// <summary>
+		/// IgnoreKey in the keypress sub sets handled: the key is not typed.
+		/// </summary>
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			handled = false;
+			base.OnKeyPress(e);
+			if (handled)
+				e.Handled = true;
+		}
+	}
+#endif
 } // Dbasic.EnhancedControls

@@ -3,7 +3,7 @@ namespace Dbasic.EnhancedControls
 	/// <summary>
 	/// Summary description for EnhancedTimer.
 	/// </summary>
-	public class CEnhancedTimer : System.Windows.Forms.Timer, IEnhancedControl
+	public partial class CEnhancedTimer : System.Windows.Forms.Timer, IEnhancedControl
 	{
 		/// <summary>
 		/// Left null until assigned, so propName returns null.
@@ -11,6 +11,10 @@ namespace Dbasic.EnhancedControls
 		public string name;
 
 		public CEnhancedTimer()
+		{
+		}
+
+		public CEnhancedTimer(CRunner runner) : this()
 		{
 		}
 
@@ -24,4 +28,13 @@ namespace Dbasic.EnhancedControls
 
 		#endregion
 	} // CEnhancedTimer
+#if DESKTOP || DEVICE
+	public partial class CEnhancedTimer : IEnabled
+	{
+		public void AddEvents()
+		{
+			CRunner.AddEvents(this, "tick");
+		}
+	}
+#endif
 } // Dbasic.EnhancedControls

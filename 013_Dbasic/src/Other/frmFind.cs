@@ -194,7 +194,7 @@ namespace Dbasic.Other
 		private void Find(bool replace)
 		{
 			QuaneniaSoftware.SyntaxEditor.Selection sel= form1.textBox1.SelectedView.Selection;
-			string text=form1.textBox1.Text;
+			string text=form1.currentPage.Text;
 			string word=txtFind.Text;
 			options.FindText=word;
 			if (replace)
@@ -228,13 +228,13 @@ namespace Dbasic.Other
 			}
 			if (sel.StartOffset+1<=text.Length-1)
 			{
-				pos=text.IndexOf(word,sel.StartOffset+1,form1.textBox1.Text.Length-sel.StartOffset-1);
+				pos=text.IndexOf(word,sel.StartOffset+1,form1.currentPage.Text.Length-sel.StartOffset-1);
 			}
 			if (pos==-1)
 			{
 				// Wrap around: search again from the top, up to just past the current start, so a
 				// match there is still found.
-				pos=text.IndexOf(word,0,Math.Min(form1.textBox1.Text.Length,sel.StartOffset+word.Length));
+				pos=text.IndexOf(word,0,Math.Min(form1.currentPage.Text.Length,sel.StartOffset+word.Length));
 			}						
 			if (pos>-1)
 			{
@@ -271,7 +271,7 @@ namespace Dbasic.Other
 				{
 					return;
 				}
-				text=form1.textBox1.Text.Substring(sel.StartOffset,form1.textBox1.SelectedView.Selection.Length);
+				text=form1.currentPage.Text.Substring(sel.StartOffset,form1.textBox1.SelectedView.Selection.Length);
 				// Positions found in the selection copy are relative to it, so the offset starts
 				// at the selection start.
 				selOffset=sel.StartOffset;
@@ -282,7 +282,7 @@ namespace Dbasic.Other
 				{
 					return;
 				}
-				text=form1.textBox1.Text;
+				text=form1.currentPage.Text;
 			}
 			if (this.chkCase.Checked==false)
 			{

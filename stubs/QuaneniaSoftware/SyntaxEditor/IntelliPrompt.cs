@@ -98,7 +98,8 @@ namespace QuaneniaSoftware.SyntaxEditor
 	{
 		SyntaxEditor editor;
 		ArrayList items = new ArrayList();
-		bool caseSensitiveMatch = true;
+		// Words match in any case unless a caller sets CaseSensitiveMatch; the list after "." (CCodePage) sets nothing.
+		bool caseSensitiveMatch;
 		bool sorted;
 		ImageList imageList;
 		ImageListBox listBox;

@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Dbasic.Tests
+{
+	/// <summary>
+	/// The Compile menu's desktop item on a program with a sub with parameters, a loop, string
+	/// functions and a designed form with a label.
+	/// </summary>
+	public class CompileTests
+	{
+		const string Code = "Sub Globals\n\tDim total\nEnd Sub\n\nSub App_Start\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
+			"\tFor i = 1 To 5\n\t\ttotal = total + Square(i)\n\tNext\n\tFileWrite(c1, \"Total: \" & total)\n" +
+			"\tLabel1.Text = Greet(\"World\", 2)\n\tFileWrite(c1, Label1.Text)\n" +
+			"\tFileWrite(c1, StrToUpper(SubString(\"compiled\", 0, 4)) & StrLength(\"abc\") & StrIndexOf(\"hello\", \"l\", 0) & StrReplace(\"a-b\", \"-\", \"+\"))\n" +
+			"\tFileClose(c1)\n\tAppClose\nEnd Sub\n\nSub Square(x)\n\tReturn x * x\nEnd Sub\n\n" +
+			"Sub Greet(name, n)\n\ts = \"\"\n\tFor j = 1 To n\n\t\ts = s & \"Hi \" & name & \". \"\n\tNext\n\tReturn s\nEnd Sub\n";
+		const string Design = "Sub designer\r\naddform(Form1,\"Demo\",\"\",212,208,200)@\r\n" +
+			"addlabel(form1,Label1,20,60,200,25,\"\",212,208,200,0,0,0,True,True,9)@\r\nEnd Sub\r\n";
+
+		[Fact]
+		public void OptimizedDesktopCompileRunsAsTheInterpreterDoes()
+		{
+			string expected = BasicProgram.Run(Code, Design);
+			string message = Compile(true);
+
+			// Under Mono the framework folder is not found: the job stops after Class1.cs is written.
+			Assert.Contains("Error compiling program.", message);
+			string tzor = Path.Combine(CReturnPath.AppPath(), "Tzor");
+			ArrayList sources = new ArrayList(new string[] { Path.Combine(Application.CommonAppDataPath, "Tzor", "Class1.cs"), "Other.cs", "CEnhancedForm.cs", "CEnhancedObject.cs", "CEnhancedTimer.cs" });
+			sources.AddRange(CMesharsher.INSTANCE.htAddCode.Keys);
+			string exe = Path.Combine(CRunner.b4pDir, "out", "prog.exe");
+			Directory.CreateDirectory(Path.GetDirectoryName(exe));
+			string framework = Path.GetDirectoryName(typeof(object).Assembly.Location) + "/";
+			string references = "";
+			foreach (string dll in new string[] { "mscorlib", "System", "System.Drawing", "System.Windows.Forms", "Microsoft.VisualBasic", "System.Xml", "System.Data" })
+				references += " -r:" + framework + dll + ".dll";
+			string output = Exec("mcs", "-noconfig -nostdlib" + references + " -target:winexe -define:DESKTOP -out:\"" + exe + "\" \"" + string.Join("\" \"", (string[])sources.ToArray(typeof(string))) + "\"", tzor);
+			Assert.True(File.Exists(exe), output);
+
+			Exec("mono", "\"" + exe + "\"", Path.GetDirectoryName(exe));
+			Assert.Equal("Total: 55\nHi World. Hi World. \nCOMP32a+b\n", expected.TrimStart('\uFEFF'));
+			Assert.Equal(expected, File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "out.txt")));
+		}
+
+		[Fact]
+		public void NonOptimizedDesktopCompileEmbedsTheProgramData()
+		{
+			string message = Compile(false);
+
+			Assert.Contains("Desktop executable compiled successfully.", message);
+			string exe = Path.Combine(CRunner.b4pDir, "prog.exe");
+			Assert.True(File.Exists(exe + ".config"));
+			byte[] data = null;
+			BasicProgram.Form1.Invoke(new MethodInvoker(delegate
+			{
+				object mehader = typeof(Form1).GetField("CMehader", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(BasicProgram.Form1);
+				data = ((MemoryStream)typeof(CMehader).GetMethod("Hidur3", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mehader, new object[] { true, false })).ToArray();
+			}));
+			Stream resource = Assembly.Load(File.ReadAllBytes(exe)).GetManifestResourceStream("B4PDesktop.n.b4p");
+			byte[] embedded = new byte[resource.Length];
+			resource.Read(embedded, 0, embedded.Length);
+			// Hidur3's image, then the icon flag (0: none) and the padding to a multiple of 4.
+			Assert.True(embedded.Length > data.Length);
+			for (int i = 0; i < embedded.Length; i++)
+				Assert.Equal(i < data.Length ? data[i] : 0, embedded[i]);
+		}
+
+		/// <summary>
+		/// The program in Form1, saved as prog.sbp in a fresh folder; then Compile > Desktop, with the
+		/// Optimized item as given, behind the registration check as it leaves Form1 when it passes.
+		/// The offered file name is accepted in the save dialog. Returns the message shown at the end.
+		/// </summary>
+		static string Compile(bool optimized)
+		{
+			Form1 form1 = BasicProgram.Form1;
+			form1.Invoke(new MethodInvoker(delegate
+			{
+				BasicProgram.Call("NewFile");
+				CCodePage page = (CCodePage)form1.htCodePages["main"];
+				page.Text = Code;
+				page.pageDesignText = Design;
+				form1.RefreshControls(page);
+				CRunner.b4pDir = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(CRunner.b4pDir);
+				form1.fileName = Path.Combine(CRunner.b4pDir, "prog.sbp");
+				// As Form1_Load does before the check.
+				Directory.CreateDirectory(Path.Combine(Application.CommonAppDataPath, "Tzor"));
+				form1.mebalbel = 3;
+				((MenuItem)typeof(Form1).GetField("mnuOptimized", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form1)).Checked = optimized;
+			}));
+			bool done = false;
+			string message = null;
+			form1.BeginInvoke(new MethodInvoker(delegate
+			{
+				try
+				{
+					BasicProgram.Call("mnuW_Click", null, EventArgs.Empty);
+				}
+				finally
+				{
+					done = true;
+				}
+			}));
+			DateTime end = DateTime.Now.AddSeconds(60);
+			while (!done)
+			{
+				if (DateTime.Now > end)
+					throw new TimeoutException("The compile did not end.");
+				try
+				{
+					foreach (Form f in Application.OpenForms)
+					{
+						if (f.GetType().Name == "MessageBoxForm")
+						{
+							message = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+							f.BeginInvoke(new MethodInvoker(f.Close));
+						}
+						else if (f.Text == "Save As")
+							f.BeginInvoke(new MethodInvoker(delegate
+							{
+								foreach (Control c in f.Controls)
+									if (c is Button && c.Text == "Save")
+										((Button)c).PerformClick();
+							}));
+					}
+				}
+				catch (InvalidOperationException)
+				{
+				}
+				Thread.Sleep(50);
+			}
+			return message;
+		}
+
+		static string Exec(string file, string arguments, string folder)
+		{
+			Process p = new Process();
+			p.StartInfo.FileName = file;
+			p.StartInfo.Arguments = arguments;
+			p.StartInfo.WorkingDirectory = folder;
+			p.StartInfo.UseShellExecute = false;
+			p.StartInfo.RedirectStandardOutput = true;
+			p.Start();
+			string output = p.StandardOutput.ReadToEnd();
+			Assert.True(p.WaitForExit(30000), file + " did not end.");
+			return output;
+		}
+	}
+}

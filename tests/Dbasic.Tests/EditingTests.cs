@@ -1,0 +1,200 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using QuaneniaSoftware.Shared.UIHelpers;
+using QuaneniaSoftware.SyntaxEditor;
+using Xunit;
+
+namespace Dbasic.Tests
+{
+	/// <summary>The editing aids of Form1 and its pages, on the one Form1 of the tests (BasicProgram.Form1).</summary>
+	public class EditingTests
+	{
+		const string Code = "Sub Globals\n\tDim total\nEnd Sub\n\nPublic Sub Add(a, b)\n\tReturn a + b\nEnd Sub\n\nSub App_Start\n\ttotal = Add(1, 2)\n\tMsgbox(total)\nEnd Sub\n";
+
+		/// <summary>On Form1's thread: a new project with the code in its main page.</summary>
+		static CCodePage NewPage(string code)
+		{
+			CCodePage page = null;
+			UI(delegate
+			{
+				BasicProgram.Call("NewFile");
+				page = BasicProgram.Form1.currentPage;
+				page.Text = code;
+			});
+			return page;
+		}
+
+		static void UI(MethodInvoker action)
+		{
+			BasicProgram.Form1.Invoke(action);
+		}
+
+		/// <summary>Types characters into the page's editor as key presses.</summary>
+		static void Type(CCodePage page, string keys)
+		{
+			MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+			foreach (char c in keys)
+				keyPress.Invoke(page.textBox1, new object[] { new KeyPressEventArgs(c) });
+		}
+
+		/// <summary>The entries the member list last showed (Form1 is not shown here, so neither is the list).</summary>
+		static string[] MemberList(CCodePage page)
+		{
+			foreach (Control c in page.textBox1.Controls)
+				if (c is ImageListBox)
+				{
+					string[] items = new string[((ImageListBox)c).Items.Count];
+					for (int i = 0; i < items.Length; i++)
+						items[i] = ((ImageListBox)c).Items[i].ToString();
+					return items;
+				}
+			return new string[0];
+		}
+
+		/// <summary>Waits for a shown form of the type named (other than one already seen).</summary>
+		static Form OpenForm(string typeName, Form seen)
+		{
+			Form found = null;
+			while (found == null)
+			{
+				Thread.Sleep(20);
+				UI(delegate
+				{
+					foreach (Form f in Application.OpenForms)
+						if (f.GetType().Name == typeName && f.Visible && f != seen)
+							found = f;
+				});
+			}
+			return found;
+		}
+
+		/// <summary>Runs a handler on Form1's thread and answers the message boxes it shows, in order, with the buttons named.</summary>
+		static void AnswerMessageBoxes(MethodInvoker action, params string[] buttons)
+		{
+			IAsyncResult done = BasicProgram.Form1.BeginInvoke(action);
+			Form box = null;
+			foreach (string button in buttons)
+			{
+				box = OpenForm("MessageBoxForm", box);
+				UI(delegate
+				{
+					foreach (Control c in box.Controls)
+						if (c is Button && c.Text.Replace("&", "") == button)
+							((Button)c).PerformClick();
+				});
+			}
+			BasicProgram.Form1.EndInvoke(done);
+		}
+
+		[Fact]
+		public void MemberListAfterAFormOrModuleName()
+		{
+			CCodePage page = NewPage("Sub App_Start\n\t\nEnd Sub\n");
+			UI(delegate
+			{
+				page.pageDesignText = "Sub designer\r\naddform(Form1,\"Demo\",\"\",212,208,200)@\r\n" +
+					"addbutton(form1,Button1,20,20,90,30,\"OK\",212,208,200,0,0,0,True,True,9)@\r\nEnd Sub\r\n";
+				BasicProgram.Form1.RefreshControls(page);
+				page.textBox1.Caret.Offset = "Sub App_Start\n\t".Length;
+				Type(page, "Form1.");
+			});
+			// The form's own members.
+			Assert.Contains("Show [M]", MemberList(page));
+			Assert.Contains("Circle() [M]", MemberList(page));
+			UI(delegate
+			{
+				Type(page, "\rMain.");
+			});
+			// The module's controls.
+			Assert.Contains("Form1", MemberList(page));
+			Assert.Contains("Button1", MemberList(page));
+		}
+
+		[Fact]
+		public void SubTreeListsTheSubsAndAClickJumpsToOne()
+		{
+			CCodePage page = NewPage(Code);
+			// As the "GUI" thread does: the text is read on Form1's thread, parsed on another.
+			UI(delegate { BasicProgram.Call("MethodFillText", page); });
+			BasicProgram.Call("FillSubs", page);
+			string[] subs = null;
+			UI(delegate
+			{
+				subs = new string[page.tree.Nodes[0].Nodes.Count];
+				for (int i = 0; i < subs.Length; i++)
+					subs[i] = page.tree.Nodes[0].Nodes[i].Text;
+				BasicProgram.Call("JumpToSub", "Add");
+			});
+			Assert.Equal(new string[] { "Add", "App_Start", "Globals" }, subs);
+			Assert.Equal("Add (a,b)", page.htSubsDesc["add"]);
+			Assert.Equal(Code.IndexOf("Add("), page.textBox1.Caret.Offset);
+		}
+
+		[Fact]
+		public void ReplaceAllReplacesEveryHit()
+		{
+			CCodePage page = NewPage(Code);
+			Form1 form1 = BasicProgram.Form1;
+			UI(delegate
+			{
+				form1.mnuFind_Click(null, EventArgs.Empty);
+				form1.frmFind.Controls["txtFind"].Text = "Total";
+				form1.frmFind.Controls["txtReplace"].Text = "sum";
+			});
+			AnswerMessageBoxes(delegate { ((Button)form1.frmFind.Controls["btnReplaceAll"]).PerformClick(); }, "Yes", "OK");
+			UI(delegate { form1.frmFind.Close(); });
+			Assert.Equal(Code.Replace("total", "sum"), page.Text);
+		}
+
+		[Fact]
+		public void FindNextSelectsTheHitsInTurnAndF3Repeats()
+		{
+			CCodePage page = NewPage(Code);
+			Form1 form1 = BasicProgram.Form1;
+			int first = -1, second = -1;
+			UI(delegate
+			{
+				form1.mnuFind_Click(null, EventArgs.Empty);
+				form1.frmFind.Controls["txtFind"].Text = "total";
+				((Button)form1.frmFind.Controls["btnFindNext"]).PerformClick();
+				first = page.textBox1.SelectedView.Selection.StartOffset;
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page.textBox1, new object[] { new KeyEventArgs(Keys.F3) });
+				second = page.textBox1.SelectedView.Selection.StartOffset;
+				Assert.Equal("total", page.textBox1.SelectedView.SelectedText);
+				form1.frmFind.Close();
+			});
+			Assert.Equal(Code.IndexOf("total"), first);
+			Assert.Equal(Code.IndexOf("total", first + 1), second);
+		}
+
+		[Fact]
+		public void PrintPreviewShowsThePagesText()
+		{
+			NewPage(Code);
+			Form1 form1 = BasicProgram.Form1;
+			IAsyncResult shown = form1.BeginInvoke(new MethodInvoker(delegate { BasicProgram.Call("mnuPrintPreview_Click", null, EventArgs.Empty); }));
+			PrintPreviewDialog dialog = (PrintPreviewDialog)OpenForm("PrintPreviewDialog", null);
+			int ink = 0;
+			UI(delegate
+			{
+				// Printed again, as the dialog's Print button does: from the first line.
+				PrintDocument document = dialog.Document;
+				PreviewPrintController controller = new PreviewPrintController();
+				document.PrintController = controller;
+				document.Print();
+				Bitmap page = new Bitmap(controller.GetPreviewPageInfo()[0].Image);
+				for (int x = 0; x < page.Width; x += 2)
+					for (int y = 0; y < page.Height; y += 2)
+						if (page.GetPixel(x, y).GetBrightness() < 0.5)
+							ink++;
+				dialog.Close();
+			});
+			form1.EndInvoke(shown);
+			Assert.True(ink > 100);
+		}
+	}
+}
