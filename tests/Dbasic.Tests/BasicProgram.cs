@@ -53,6 +53,25 @@ namespace Dbasic.Tests
 			return File.Exists(file) ? File.ReadAllText(file) : "";
 		}
 
+		/// <summary>Runs the program with these files of Libraries/ copied into its folder, the .dll ones included.</summary>
+		public static string RunWithLibraries(string code, Action whileRunning, params string[] files)
+		{
+			Load(code);
+			Form1.Invoke(new MethodInvoker(delegate
+			{
+				foreach (string file in files)
+				{
+					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Libraries", file), Path.Combine(CRunner.b4pDir, file));
+					if (file.EndsWith(".dll"))
+						frmInclude.alDesktop.Add(file);
+				}
+				Call("button1_Click", null, EventArgs.Empty);
+			}));
+			Wait(whileRunning);
+			string result = Path.Combine(CRunner.b4pDir, "out.txt");
+			return File.Exists(result) ? File.ReadAllText(result) : "";
+		}
+
 		/// <summary>On Form1's thread: a new project, the code (and design text) in its main page, then Run.</summary>
 		public static Form1 Start(string code, string designText = null)
 		{

@@ -15,29 +15,6 @@ namespace Dbasic.Tests
 		const string Head = "Sub Globals\nEnd Sub\n\nSub App_Start\n\tFileOpen(c, \"out.txt\", cWrite)\n";
 		const string Tail = "\tFileClose(c)\nEnd Sub\n";
 
-		/// <summary>Runs the program with these files of Libraries/ copied into its folder, the .dll ones included.</summary>
-		static string Run(string code, params string[] files)
-		{
-			Form1 form1 = BasicProgram.Form1;
-			form1.Invoke(new MethodInvoker(delegate
-			{
-				BasicProgram.Call("NewFile");
-				((CCodePage)form1.htCodePages["main"]).Text = code;
-				CRunner.b4pDir = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(CRunner.b4pDir);
-				foreach (string file in files)
-				{
-					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Libraries", file), Path.Combine(CRunner.b4pDir, file));
-					if (file.EndsWith(".dll"))
-						frmInclude.alDesktop.Add(file);
-				}
-				BasicProgram.Call("button1_Click", null, EventArgs.Empty);
-			}));
-			BasicProgram.Wait(null);
-			string result = Path.Combine(CRunner.b4pDir, "out.txt");
-			return File.Exists(result) ? File.ReadAllText(result) : "";
-		}
-
 		/// <summary>Runs the program with the two ends of a pair of linked pseudo-terminals (socat) in these variables.</summary>
 		static string RunOnPtyPair(string code, string oneVariable, string otherVariable, params string[] files)
 		{
@@ -53,7 +30,7 @@ namespace Dbasic.Tests
 				socat.StandardError.ReadLine();
 				Environment.SetEnvironmentVariable(oneVariable, one.Substring(one.IndexOf("/dev/")));
 				Environment.SetEnvironmentVariable(otherVariable, other.Substring(other.IndexOf("/dev/")));
-				return Run(code, files);
+				return BasicProgram.RunWithLibraries(code, null, files);
 			}
 			finally
 			{
@@ -69,7 +46,7 @@ namespace Dbasic.Tests
 			Directory.CreateDirectory(pickup);
 			Environment.SetEnvironmentVariable("POCKETOUTLOOK_ACCOUNTS", "me@example.com");
 			Environment.SetEnvironmentVariable("POCKETOUTLOOK_SMTP", pickup);
-			string result = Run(Head + @"	AddForm(""frm"", ""Mail"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddForm(""frm"", ""Mail"")
 	AddObject(""sender1"", ""EmailSender"")
 	AddObject(""msg"", ""Message"")
 	sender1.New1
@@ -79,7 +56,7 @@ namespace Dbasic.Tests
 	msg.BodyText = ""From a program""
 	sender1.Send(""frm"", ""me@example.com"", msg.Value)
 	FileWrite(c, ArrayLen(sender1.GetAccounts) & "" "" & msg.Subject)
-" + Tail, "EmailDevice.dll");
+" + Tail, null, "EmailDevice.dll");
 			Assert.Equal("1 Hello\n", result);
 			string mail = File.ReadAllText(Assert.Single(Directory.GetFiles(pickup)));
 			Assert.Contains("From: me@example.com", mail);
@@ -159,7 +136,7 @@ End Sub
 				w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16);
 				w.Write("data".ToCharArray()); w.Write(8000); w.Write(new byte[8000]);
 			}
-			string result = Run(Head + @"	AddObject(""snd"", ""FMOD"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""snd"", ""FMOD"")
 	snd.New1
 	snd.Play(""" + wav + @""")
 	FileWrite(c, snd.Length1 & "" "" & snd.LengthMs & "" "" & snd.Position)
@@ -168,7 +145,7 @@ End Sub
 	snd.Stop1
 	FileWrite(c, snd.Length1)
 	snd.Dispose
-" + Tail, "FMOD.dll", "libfmodce.so");
+" + Tail, null, "FMOD.dll", "libfmodce.so");
 			File.Delete(wav);
 			Assert.Equal("8000 500 0\n4000\n0\n", result);
 		}

@@ -20,27 +20,6 @@ namespace Dbasic.Tests
 		const string Head = "Sub Globals\nEnd Sub\n\nSub App_Start\n\tFileOpen(c, \"out.txt\", cWrite)\n";
 		const string Tail = "\tFileClose(c)\nEnd Sub\n";
 
-		static string Run(string code, Action whileRunning, params string[] libraries)
-		{
-			Form1 form1 = BasicProgram.Form1;
-			form1.Invoke(new MethodInvoker(delegate
-			{
-				BasicProgram.Call("NewFile");
-				((CCodePage)form1.htCodePages["main"]).Text = code;
-				CRunner.b4pDir = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(CRunner.b4pDir);
-				foreach (string dll in libraries)
-				{
-					File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Libraries", dll), Path.Combine(CRunner.b4pDir, dll));
-					frmInclude.alDesktop.Add(dll);
-				}
-				BasicProgram.Call("button1_Click", null, EventArgs.Empty);
-			}));
-			BasicProgram.Wait(whileRunning);
-			string file = Path.Combine(CRunner.b4pDir, "out.txt");
-			return File.Exists(file) ? File.ReadAllText(file) : "";
-		}
-
 		/// <summary>Clicks the button of that text on any open form (a library's dialog), as a user would.</summary>
 		static void Press(string text)
 		{
@@ -136,7 +115,7 @@ namespace Dbasic.Tests
 		[Fact]
 		public void RegexMatchesGroupsStepsAndReplaces()
 		{
-			string result = Run(Head + @"	AddObject(""rx"", ""Regex"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""rx"", ""Regex"")
 	AddObject(""m"", ""Match"")
 	rx.New1(""(\d+)-(\d+)"")
 	FileWrite(c, rx.IsMatch(""a 12-34 b 5-6""))
@@ -153,7 +132,7 @@ namespace Dbasic.Tests
 		[Fact]
 		public void DecimalComputesExactly()
 		{
-			string result = Run(Head + @"	AddObject(""op"", ""DecOperators"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""op"", ""DecOperators"")
 	AddObject(""n"", ""DecNumber"")
 	op.New1
 	n.New1
@@ -196,7 +175,7 @@ namespace Dbasic.Tests
 			string result;
 			try
 			{
-				result = Run(Head + @"	AddObject(""req"", ""WebRequest"")
+				result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""req"", ""WebRequest"")
 	AddObject(""res"", ""WebResponse"")
 	res.New1
 	req.New1(""http://127.0.0.1:" + port + @"/get"")
@@ -225,7 +204,7 @@ namespace Dbasic.Tests
 		public void NetworkClientConnectsToServer()
 		{
 			int port = FreePort();
-			string result = Run(Head + @"	AddObject(""srv"", ""Server"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""srv"", ""Server"")
 	AddObject(""client"", ""Client"")
 	AddObject(""peer"", ""Client"")
 	srv.New2(""127.0.0.1"", " + port + @")
@@ -247,7 +226,7 @@ namespace Dbasic.Tests
 		[Fact]
 		public void ImageLibDrawsOnTheFormItsForeLayerAndABitmap()
 		{
-			string result = Run(Head + @"	AddForm(""frm"", ""Draw"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddForm(""frm"", ""Draw"")
 	AddObject(""pen1"", ""Pen"")
 	AddObject(""brush1"", ""Brush"")
 	AddObject(""rect1"", ""Rectangle"")
@@ -285,7 +264,7 @@ End Sub
 		public void ImageLibExSavesABitmap()
 		{
 			// The path goes to GDI+ itself, outside Mono's path mapping: it is joined with "/", which Windows takes too.
-			string result = Run(Head + @"	AddObject(""bmp"", ""Bitmap"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""bmp"", ""Bitmap"")
 	AddObject(""ex"", ""ImageLibEx"")
 	bmp.New2(8, 4)
 	ex.New1
@@ -299,7 +278,7 @@ End Sub
 		[Fact]
 		public void TabControlRaisesSelectionChangedInTheProgram()
 		{
-			string result = Run(Head + @"	AddForm(""frm"", ""Tabs"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddForm(""frm"", ""Tabs"")
 	AddObject(""tabs"", ""TabControl"")
 	frm.Show
 	tabs.New1(""frm"", 5, 5, 200, 150)
@@ -347,7 +326,7 @@ End Sub
 	pr.PrintString(s)
 	FileWrite(c, ""printed"")
 " + Tail;
-			string result = Run(program, delegate
+			string result = BasicProgram.RunWithLibraries(program, delegate
 			{
 				Press("OK");
 				Press("Open");
@@ -371,7 +350,7 @@ End Sub
 		[Fact]
 		public void PhoneCallsNothingOnTheDesktop()
 		{
-			string result = Run(Head + @"	AddObject(""ph"", ""Phone"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddObject(""ph"", ""Phone"")
 	ph.New2
 	ph.Call(""5551234"")
 	FileWrite(c, ph.DLLVersion & "" ["" & ph.CurrentCallNumber & ""]"")
@@ -385,7 +364,7 @@ End Sub
 		[InlineData("Email2.dll", "2")]
 		public void EmailDesktopClassesKeepNothing(string dll, string version)
 		{
-			string result = Run(Head + @"	AddForm(""frm"", ""Mail"")
+			string result = BasicProgram.RunWithLibraries(Head + @"	AddForm(""frm"", ""Mail"")
 	AddObject(""sender1"", ""EmailSender"")
 	AddObject(""msg"", ""Message"")
 	sender1.New1
