@@ -91,7 +91,7 @@ namespace Dbasic
 			if (blnQuitFlag)
 				return;
 			if (MessageBox.Show("An error occurred on sub " + Other.ReturnFullName(subName.Substring(1)) + ".\r\n\r\n" + ex.Message + "\r\nContinue?",
-				"Basic4ppc", MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1) == DialogResult.No)
+				"Error", MessageBoxButtons.YesNo, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1) == DialogResult.No)
 				CloseProgram();
 		}
 
