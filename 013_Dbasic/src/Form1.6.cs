@@ -437,6 +437,40 @@ namespace Dbasic
 			blnIncludeKeywordsAutoComplete = mnuIncludeKeywordsAutoComplete.Checked;
 		}
 
+		private void mnuRedo_Click(object sender, EventArgs e)
+		{
+			doc.UndoRedo.Redo();
+		}
+
+		/// <summary>Each toolbar button does what the menu item of the same name does.</summary>
+		private void toolBar1_ButtonClick(object sender, ToolBarButtonClickEventArgs e)
+		{
+			switch (toolBar1.Buttons.IndexOf(e.Button))
+			{
+				case 0: mnuNew_Click(sender, e); break;
+				case 1: mnuOpenSource_Click(sender, e); break;
+				case 2: mnuSave_Click(sender, e); break;
+				case 3: mnuPrint_Click(sender, e); break;
+				case 5: menuItemCut_Click(sender, e); break;
+				case 6: menuItemCopy_Click(sender, e); break;
+				case 7: menuItemPaste_Click(sender, e); break;
+				case 9: menuItemUndo_Click(sender, e); break;
+				case 10: mnuRedo_Click(sender, e); break;
+				case 12: mnuComment_Click(sender, e); break;
+				case 13: mnuUncomment_Click(sender, e); break;
+				case 14: mnuReTab_Click(sender, e); break;
+				case 16: mnuFind_Click(sender, e); break;
+				case 18: button1_Click(sender, e); break;
+				case 19: mnuPause_Click(sender, e); break;
+				case 20: mnuStop_Click(sender, e); break;
+				case 22: mnuStep_Click(sender, e); break;
+				case 23: mnuStepOver_Click(sender, e); break;
+				case 24: mnuStepOut_Click(sender, e); break;
+				case 26: mnuBuild_Click(sender, e); break;
+				case 27: mnuHelp_Click(sender, e); break;
+			}
+		}
+
 		/// <summary>
 		/// An exception that reaches the program's message loop ends the program, as an error
 		/// in RunProgram does.

@@ -91,6 +91,26 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void ToolbarCommentsUncommentsUndoesAndRedoes()
+		{
+			CCodePage page = NewPage(Code);
+			Form1 form1 = BasicProgram.Form1;
+			ToolBar toolBar1 = (ToolBar)typeof(Form1).GetField("toolBar1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form1);
+			string commented = "'" + Code;
+			UI(delegate
+			{
+				page.textBox1.Caret.Offset = 0;
+				foreach (string text in new string[] { "Comment", "Uncomment", "Undo", "Redo" })
+				{
+					foreach (ToolBarButton button in toolBar1.Buttons)
+						if (button.Text == text)
+							BasicProgram.Call("toolBar1_ButtonClick", toolBar1, new ToolBarButtonClickEventArgs(button));
+					Assert.Equal(text == "Comment" || text == "Undo" ? commented : Code, page.Text);
+				}
+			});
+		}
+
+		[Fact]
 		public void MemberListAfterAFormOrModuleName()
 		{
 			CCodePage page = NewPage("Sub App_Start\n\t\nEnd Sub\n");

@@ -239,6 +239,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 	{
 		Document document;
 		ArrayList steps = new ArrayList();
+		ArrayList undone = new ArrayList();
 		bool undoing;
 
 		internal UndoRedo(Document document)
@@ -251,6 +252,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 		{
 			if (undoing)
 				return;
+			undone.Clear();
 			object[] last = steps.Count > 0 ? (object[])steps[steps.Count - 1] : null;
 			if (last != null && removed.Length == 0 && inserted.Length == 1 && ((string)last[1]).Length == 0
 				&& (int)last[0] + ((string)last[2]).Length == offset)
@@ -265,8 +267,21 @@ namespace QuaneniaSoftware.SyntaxEditor
 				return;
 			object[] step = (object[])steps[steps.Count - 1];
 			steps.RemoveAt(steps.Count - 1);
+			undone.Add(step);
 			undoing = true;
 			try { document.Replace((int)step[0], ((string)step[2]).Length, (string)step[1]); }
+			finally { undoing = false; }
+		}
+
+		public void Redo()
+		{
+			if (undone.Count == 0)
+				return;
+			object[] step = (object[])undone[undone.Count - 1];
+			undone.RemoveAt(undone.Count - 1);
+			steps.Add(step);
+			undoing = true;
+			try { document.Replace((int)step[0], ((string)step[1]).Length, (string)step[2]); }
 			finally { undoing = false; }
 		}
 	}
