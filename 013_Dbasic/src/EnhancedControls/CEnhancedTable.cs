@@ -1,7 +1,11 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Drawing;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 
 namespace Dbasic.EnhancedControls {
 /// <summary>
@@ -49,9 +53,7 @@ public class CEnhancedTable : DataGrid, IEnhancedControl {
 	/// As the interpreter's CTable: the rows there get 0 or "", then no cell may be empty.
 	/// </summary>
 	public void AddCol(Type type, string colName, int width, bool unique) {
-		DataGridTextBoxColumn col = new DataGridTextBoxColumn();
-		col.MappingName = colName;
-		col.HeaderText = colName;
+		DataGridTextBoxColumn col = this.NewColumnStyle(colName);
 		col.Width = width;
 		this.TableStyles[0].GridColumnStyles.Add(col);
 		this.dataTable.Columns.Add(colName, type);
@@ -100,6 +102,144 @@ public class CEnhancedTable : DataGrid, IEnhancedControl {
 		if (column.DataType == typeof(double))
 			return s == null ? 0.0 : double.Parse(s, CRunner.cul);
 		return s == null ? "" : s;
+	}
+
+	private DataGridTextBoxColumn NewColumnStyle(string colName) {
+		DataGridTextBoxColumn col = new DataGridTextBoxColumn();
+		col.MappingName = colName;
+		col.HeaderText = colName;
+		return col;
+	}
+
+	/// <summary>
+	/// As the interpreter's CTable: every row of the table, UTF-8, lines end with CRLF; a field
+	/// with a quote, CR, LF or the separator is quoted and its quotes doubled.
+	/// </summary>
+	public void SaveCSV(string fileName, char sep, bool includeHeader) {
+		StringBuilder sb = new StringBuilder();
+		if (includeHeader) {
+			foreach (DataColumn column in this.dataTable.Columns)
+				sb.Append(CSVWord(column.ColumnName, sep));
+			sb[sb.Length - 1] = '\r';
+			sb.Append('\n');
+		}
+		foreach (DataRow dr in this.dataTable.Rows) {
+			for (int j = 0; j < this.dataTable.Columns.Count; j++)
+				sb.Append(CSVWord(dr[j] is double ? ((double)dr[j]).ToString(CRunner.cul) : (string)dr[j], sep));
+			sb[sb.Length - 1] = '\r';
+			sb.Append('\n');
+		}
+		using (StreamWriter sw = new StreamWriter(Path.Combine(CRunner.b4pdir, fileName), false, Encoding.UTF8))
+			sw.Write(sb);
+	}
+
+	private static string CSVWord(string word, char sep) {
+		if (word.IndexOfAny(("\"\r\n" + sep).ToCharArray()) > -1)
+			word = "\"" + word.Replace("\"", "\"\"") + "\"";
+		return word + sep;
+	}
+
+	/// <summary>
+	/// As the interpreter's CTable: the first line gives the columns (all strings) or, kept, must
+	/// match their number; without a header it is the first row.
+	/// </summary>
+	public void LoadCSV(string fileName, char sep, bool headerExist, bool createColumns) {
+		string data;
+		using (StreamReader sr = new StreamReader(Path.Combine(CRunner.b4pdir, fileName), Encoding.UTF8))
+			data = sr.ReadToEnd();
+		if (!data.EndsWith("\n"))
+			data += "\r\n";
+		ArrayList al = new ArrayList();
+		int f = 0;
+		do
+			al.Add(CSVField(ref data, ref f, sep));
+		while (data[f - 1] != '\r');
+		f++;
+		this.DataSource = null;
+		try {
+			if (createColumns) {
+				this.dataTable.DefaultView.RowFilter = "";
+				this.dataTable.DefaultView.Sort = "";
+				this.dataTable.Columns.Clear();
+				this.dataTable.Rows.Clear();
+				this.TableStyles[0].GridColumnStyles.Clear();
+				for (int p = 0; p < al.Count; p++) {
+					string colName = headerExist ? (string)al[p] : "Column" + (p + 1).ToString();
+					this.TableStyles[0].GridColumnStyles.Add(this.NewColumnStyle(colName));
+					this.dataTable.Columns.Add(colName, typeof(string));
+				}
+			}
+			else if (this.dataTable.Columns.Count != al.Count)
+				throw new Exception("Columns number and type do not match data file.");
+			if (!headerExist)
+				f = 0;
+			object[] te = new object[al.Count];
+			while (f < data.Length - 1) {
+				for (int p = 0; p < te.Length; p++)
+					te[p] = this.ColumnValue(this.dataTable.Columns[p], CSVField(ref data, ref f, sep));
+				f++;
+				this.dataTable.Rows.Add(te);
+			}
+		}
+		finally {
+			this.DataSource = this.dataTable.DefaultView;
+		}
+	}
+
+	/// <summary>
+	/// Reads the field at i and moves i past the separator or CR that ends it.
+	/// </summary>
+	private static string CSVField(ref string data, ref int i, char sep) {
+		string word;
+		int p;
+		if (data[i] == '"') {
+			p = data.IndexOf('"', i + 1);
+			while (p < data.Length - 1 && data[p + 1] == '"') {
+				data = data.Remove(p + 1, 1);
+				p = data.IndexOf('"', p + 1);
+			}
+			word = data.Substring(i + 1, p - i - 1);
+			p++;
+		}
+		else {
+			p = data.IndexOfAny(new char[] { sep, '\r' }, i);
+			word = data.Substring(i, p - i);
+		}
+		i = p + 1;
+		return word;
+	}
+
+	/// <summary>
+	/// As the interpreter's CTable: the data with its schema, so LoadXML rebuilds the column types.
+	/// </summary>
+	public void SaveXML(string fileName) {
+		string sort = this.dataTable.DefaultView.Sort;
+		string filter = this.dataTable.DefaultView.RowFilter;
+		DataSet ds = new DataSet("temp");
+		ds.Tables.Add(this.dataTable);
+		XmlTextWriter writer = new XmlTextWriter(Path.Combine(CRunner.b4pdir, fileName), Encoding.UTF8);
+		ds.WriteXml(writer, XmlWriteMode.WriteSchema);
+		writer.Close();
+		ds.Tables.Clear();
+		this.dataTable.DefaultView.Sort = sort;
+		this.dataTable.DefaultView.RowFilter = filter;
+		this.DataSource = this.dataTable.DefaultView;
+		this.dataTable.AcceptChanges();
+	}
+
+	public void LoadXML(string fileName) {
+		XmlTextReader reader = new XmlTextReader(Path.Combine(CRunner.b4pdir, fileName));
+		reader.XmlResolver = null;
+		DataSet ds = new DataSet("temp");
+		ds.ReadXml(reader, XmlReadMode.ReadSchema);
+		reader.Close();
+		this.TableStyles[0].GridColumnStyles.Clear();
+		foreach (DataColumn column in ds.Tables[0].Columns)
+			this.TableStyles[0].GridColumnStyles.Add(this.NewColumnStyle(column.ColumnName));
+		this.dataTable = ds.Tables[0];
+		ds.Tables.Clear();
+		this.dataTable.Locale = CRunner.cul;
+		this.DataSource = this.dataTable.DefaultView;
 	}
 #endif
 
