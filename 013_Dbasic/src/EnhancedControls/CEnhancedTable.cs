@@ -92,6 +92,13 @@ public class CEnhancedTable : DataGrid, IEnhancedControl {
 		object o = this.dataTable.DefaultView[row][colName];
 		if (!rString)
 			return Convert.ToDouble(o, CRunner.cul);
+		return CellText(o);
+	}
+
+	/// <summary>
+	/// A cell as the program's text: numbers in the program's culture.
+	/// </summary>
+	private static string CellText(object o) {
 		return o is double ? ((double)o).ToString(CRunner.cul) : o.ToString();
 	}
 
@@ -125,7 +132,7 @@ public class CEnhancedTable : DataGrid, IEnhancedControl {
 		}
 		foreach (DataRow dr in this.dataTable.Rows) {
 			for (int j = 0; j < this.dataTable.Columns.Count; j++)
-				sb.Append(CSVWord(dr[j] is double ? ((double)dr[j]).ToString(CRunner.cul) : (string)dr[j], sep));
+				sb.Append(CSVWord(CellText(dr[j]), sep));
 			sb[sb.Length - 1] = '\r';
 			sb.Append('\n');
 		}
