@@ -105,6 +105,7 @@ namespace Dbasic
             // Layer order matters: the breakpoint code addresses this layer as index 0.
             doc.SpanIndicatorLayers.Add(new SpanIndicatorLayer("bp", 200));
             doc.SpanIndicatorLayers.Add(new SpanIndicatorLayer("Current statement", 300));
+            doc.SpanIndicatorLayers.Add(new SpanIndicatorLayer(MARK_KEY, 250));
             doc.Outlining.Mode = OutliningMode.Automatic;
 
             alForms.Changed += new Dbasic.Other.ChangedEventHandler(alForms_Changed);

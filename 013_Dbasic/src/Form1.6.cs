@@ -417,6 +417,136 @@ namespace Dbasic
 			needToSave = true;
 		}
 
+		/// <summary>
+		/// Loads a module file (as SaveModule writes it); one from another folder is first copied
+		/// into the project folder, where LoadExistingModule and the project's save look for it.
+		/// </summary>
+		private void mnuAddExistingModule_Click(object sender, EventArgs e)
+		{
+			if (CRunner.b4pDir == "")
+			{
+				ShowSourceError("Please save source code first.");
+				return;
+			}
+			openFileDialog1.Filter = "Module|*.bas";
+			if (openFileDialog1.ShowDialog(this) == DialogResult.Cancel)
+				return;
+			string name = Path.GetFileNameWithoutExtension(openFileDialog1.FileName);
+			string path = Path.Combine(CRunner.b4pDir, name + ".bas");
+			if (Path.GetFullPath(openFileDialog1.FileName) != Path.GetFullPath(path))
+				File.Copy(openFileDialog1.FileName, path, true);
+			LoadExistingModule(name, true, true);
+			needToSave = true;
+		}
+
+		/// <summary>Takes the current module out of the program; the main module stays.</summary>
+		private void mnuRemoveModule_Click(object sender, EventArgs e)
+		{
+			CCodePage page = currentPage;
+			if (page.name == MainName)
+				return;
+			htCodePages.Remove(page.nameToLower);
+			tbc.TabPages.Remove(page.tabPage);
+			tvSubs.Nodes.Remove(page.tree);
+			for (int i = intellipromptModules.Count - 1; i >= 0; i--)
+				if (intellipromptModules[i].ToString() == page.name)
+					intellipromptModules.RemoveAt(i);
+			SwitchTab((CCodePage)htCodePages[MainName.ToLower(CRunner.cul)]);
+			needToSave = true;
+		}
+
+		/// <summary>The program's icon, saved in the .sbp and given to the compilers.</summary>
+		private void mnuChooseIcon_Click(object sender, EventArgs e)
+		{
+			openFileDialog1.Filter = "Icon|*.ico";
+			if (openFileDialog1.ShowDialog(this) == DialogResult.Cancel)
+				return;
+			IconFile = openFileDialog1.FileName;
+			needToSave = true;
+		}
+
+		/// <summary>The arguments a run (args) and a program run after compiling get.</summary>
+		private void mnuCommandLine_Click(object sender, EventArgs e)
+		{
+			if (new frmGridSize("Command Line", commandLine, "Arguments:").ShowDialog(this) == DialogResult.Cancel)
+				return;
+			commandLine = frmGridSize.stringReturnValue;
+		}
+
+		private void mnuGotoSub_Click(object sender, EventArgs e)
+		{
+			if (new frmGridSize("Go To Sub", "", "Sub name:").ShowDialog(this) == DialogResult.Cancel)
+				return;
+			JumpToSub(frmGridSize.stringReturnValue);
+		}
+
+		/// <summary>Bookmarks are kept on the page's MARK_KEY layer, one on a line, as breakpoints are on theirs.</summary>
+		private void mnuAddBookmark_Click(object sender, EventArgs e)
+		{
+			int i = textBox1.Caret.DocumentPosition.Line;
+			SpanIndicatorLayer marks = doc.SpanIndicatorLayers[CCodePage.MARK_KEY];
+			if (marks.GetIndicatorsForTextRange(doc.Lines[i].TextRange).Length > 0 || doc.Lines[i].Length == 0)
+				return;
+			marks.Add(new BreakpointSpanIndicator("Bookmark", Color.Black, Color.Turquoise), doc.Lines[i].TextRange);
+		}
+
+		private void mnuRemoveBookmark_Click(object sender, EventArgs e)
+		{
+			SpanIndicatorLayer marks = doc.SpanIndicatorLayers[CCodePage.MARK_KEY];
+			foreach (SpanIndicator si in marks.GetIndicatorsForTextRange(doc.Lines[textBox1.Caret.DocumentPosition.Line].TextRange))
+				marks.Remove(si);
+		}
+
+		private void mnuRemoveAllBookmarks_Click(object sender, EventArgs e)
+		{
+			doc.SpanIndicatorLayers[CCodePage.MARK_KEY].Clear();
+		}
+
+		private void mnuNextBookmark_Click(object sender, EventArgs e)
+		{
+			textBox1.SelectedView.GotoNextSpanIndicator(doc.SpanIndicatorLayers[CCodePage.MARK_KEY], "Bookmark");
+		}
+
+		private void mnuPreviousBookmark_Click(object sender, EventArgs e)
+		{
+			textBox1.SelectedView.GotoPreviousSpanIndicator(doc.SpanIndicatorLayers[CCodePage.MARK_KEY], "Bookmark");
+		}
+
+		/// <summary>Expands or collapses the innermost outlining node (a sub, a block) at the caret.</summary>
+		private void mnuToggleOutlining_Click(object sender, EventArgs e)
+		{
+			OutliningNode node = doc.Outlining.RootNode.NodeAt(textBox1.Caret.Offset);
+			if (node != doc.Outlining.RootNode)
+				node.Expanded = !node.Expanded;
+		}
+
+		private void mnuExapndAll_Click(object sender, EventArgs e)
+		{
+			doc.Outlining.RootNode.ExpandDescendants(true);
+		}
+
+		private void mnuCollapseAll_Click(object sender, EventArgs e)
+		{
+			doc.Outlining.RootNode.ExpandDescendants(false);
+		}
+
+		private void mnuTVSubsExpandAll_Click(object sender, EventArgs e)
+		{
+			tvSubs.ExpandAll();
+		}
+
+		private void mnuTVSubsCollapseAll_Click(object sender, EventArgs e)
+		{
+			tvSubs.CollapseAll();
+		}
+
+		/// <summary>Device QVGA is compiled optimized only.</summary>
+		private void mnuOptimized_Click(object sender, EventArgs e)
+		{
+			cbbAutoSave_Click(sender, e);
+			mnuDQ.Enabled = mnuOptimized.Checked;
+		}
+
 		private void timer1_Tick(object sender, EventArgs e)
 		{
 			// Started by a click in the sub tree: the editor gets the focus once the click is over.

@@ -192,6 +192,7 @@ namespace Dbasic
 			this.mnuSaveAs.Text = "Save &As...";
 			this.mnuSaveAs.Click += new System.EventHandler(this.mnuSaveAs_Click);
 			this.mnuChooseIcon.Text = "Choose &Icon...";
+			this.mnuChooseIcon.Click += new System.EventHandler(this.mnuChooseIcon_Click);
 			this.menuItem12.Text = "-";
 			this.mnuPageSetup.Text = "Page Set&up...";
 			this.mnuPageSetup.Click += new System.EventHandler(this.mnuPageSetup_Click);
@@ -215,7 +216,7 @@ namespace Dbasic
 			this.mnuS.Click += new System.EventHandler(this.mnuS_Click);
 			this.menuItem8.Text = "-";
 			this.mnuOptimized.Text = "&Optimized Compilation";
-			this.mnuOptimized.Click += new System.EventHandler(this.cbbAutoSave_Click);
+			this.mnuOptimized.Click += new System.EventHandler(this.mnuOptimized_Click);
 			this.mnuRunAfter.Text = "&Run After Compile";
 			this.mnuRunAfter.Click += new System.EventHandler(this.cbbAutoSave_Click);
 			this.menuItem17.Text = "-";
@@ -241,6 +242,7 @@ namespace Dbasic
 			this.mnuFind.Text = "&Find...";
 			this.mnuFind.Click += new System.EventHandler(this.mnuFind_Click);
 			this.mnuGotoSub.Text = "&Go To Sub...";
+			this.mnuGotoSub.Click += new System.EventHandler(this.mnuGotoSub_Click);
 			this.menuItem1.Text = "-";
 			this.mnuRetab.Text = "Re&tab";
 			this.mnuRetab.Click += new System.EventHandler(this.mnuReTab_Click);
@@ -249,17 +251,25 @@ namespace Dbasic
 				this.mnuNextBookmark, this.mnuPreviousBookmark});
 			this.menuItem5.Text = "&Bookmarks";
 			this.mnuAddBookmark.Text = "&Add Bookmark";
+			this.mnuAddBookmark.Click += new System.EventHandler(this.mnuAddBookmark_Click);
 			this.mnuRemoveBookmark.Text = "&Remove Bookmark";
+			this.mnuRemoveBookmark.Click += new System.EventHandler(this.mnuRemoveBookmark_Click);
 			this.mnuRemoveAllBookmarks.Text = "Remove &All Bookmarks";
+			this.mnuRemoveAllBookmarks.Click += new System.EventHandler(this.mnuRemoveAllBookmarks_Click);
 			this.menuItem2.Text = "-";
 			this.mnuNextBookmark.Text = "&Next Bookmark";
+			this.mnuNextBookmark.Click += new System.EventHandler(this.mnuNextBookmark_Click);
 			this.mnuPreviousBookmark.Text = "&Previous Bookmark";
+			this.mnuPreviousBookmark.Click += new System.EventHandler(this.mnuPreviousBookmark_Click);
 			this.menuItem3.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuToggleOutlining, this.mnuExapndAll, this.mnuCollapseAll});
 			this.menuItem3.Text = "&Outlining";
 			this.mnuToggleOutlining.Text = "&Toggle Outlining";
+			this.mnuToggleOutlining.Click += new System.EventHandler(this.mnuToggleOutlining_Click);
 			this.mnuExapndAll.Text = "&Expand All";
+			this.mnuExapndAll.Click += new System.EventHandler(this.mnuExapndAll_Click);
 			this.mnuCollapseAll.Text = "&Collapse All";
+			this.mnuCollapseAll.Click += new System.EventHandler(this.mnuCollapseAll_Click);
 			// Designer. MenuFormRefresh keeps the first item and lists the forms of the current
 			// module after it.
 			this.mnuDesigner.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
@@ -297,6 +307,7 @@ namespace Dbasic
 			this.mnuRemoveAllBreakpoints.Text = "Remove &All Breakpoints";
 			this.mnuRemoveAllBreakpoints.Click += new System.EventHandler(this.mnuRemoveAllBreakPoints_Click);
 			this.mnuCommandLine.Text = "&Command Line...";
+			this.mnuCommandLine.Click += new System.EventHandler(this.mnuCommandLine_Click);
 			// Tools
 			this.mnuTools.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuComponents, this.mnuAddObject, this.mnuRemoveObject, this.menuItem7, this.menuItem6, this.mnuChangeFont,
@@ -313,9 +324,11 @@ namespace Dbasic
 			this.mnuAddNewModule.Text = "Add &New Module...";
 			this.mnuAddNewModule.Click += new System.EventHandler(this.mnuAddNewModule_Click);
 			this.mnuAddExistingModule.Text = "Add &Existing Module...";
+			this.mnuAddExistingModule.Click += new System.EventHandler(this.mnuAddExistingModule_Click);
 			this.mnuChangeModuleName.Text = "&Change Module Name...";
 			this.mnuChangeModuleName.Click += new System.EventHandler(this.mnuChangeModuleName_Click);
 			this.mnuRemoveModule.Text = "&Remove Module";
+			this.mnuRemoveModule.Click += new System.EventHandler(this.mnuRemoveModule_Click);
 			this.mnuHideModule.Text = "&Hide Module";
 			this.mnuHideModule.Click += new System.EventHandler(this.mnuHideModule_Click);
 			this.menuItem6.Text = "-";
@@ -367,7 +380,9 @@ namespace Dbasic
 			this.tvSubsCtxtMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.mnuTVSubsExpandAll, this.mnuTVSubsCollapseAll});
 			this.mnuTVSubsExpandAll.Text = "&Expand All";
+			this.mnuTVSubsExpandAll.Click += new System.EventHandler(this.mnuTVSubsExpandAll_Click);
 			this.mnuTVSubsCollapseAll.Text = "&Collapse All";
+			this.mnuTVSubsCollapseAll.Click += new System.EventHandler(this.mnuTVSubsCollapseAll_Click);
 			// toolBar1
 			this.toolBar1.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
 				this.toolBarButton1, this.toolBarButton2, this.toolBarButton3, this.toolBarButton4, this.toolBarButton5,

@@ -103,6 +103,27 @@ namespace Dbasic.Tests
 			return typeof(Form1).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(form1, args);
 		}
 
+		/// <summary>
+		/// Answers the dialog that the next menu handler on Form1's thread shows: a frmGridSize gets the text
+		/// and OK, a file dialog opens the file the test preset (text is then its button, "Open").
+		/// </summary>
+		public static void Answer(string text)
+		{
+			Form1.BeginInvoke(new MethodInvoker(delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form is Dbasic.Other.frmGridSize)
+					{
+						foreach (Control control in form.Controls)
+							if (control is TextBox)
+								control.Text = text;
+						((Button)form.AcceptButton).PerformClick();
+					}
+					else if (form.AcceptButton != null && form.AcceptButton.DialogResult == DialogResult.None)
+						((Button)form.AcceptButton).PerformClick();
+			}));
+		}
+
 		/// <summary>The texts of the message boxes closed since the last Load (or Start), in order.</summary>
 		public static ArrayList Messages = new ArrayList();
 		static Form lastBox;

@@ -53,6 +53,24 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void OptimizedCompilationEnablesDeviceQvga()
+		{
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			MenuItem optimized = (MenuItem)typeof(Form1).GetField("mnuOptimized", flags).GetValue(BasicProgram.Form1);
+			MenuItem qvga = (MenuItem)typeof(Form1).GetField("mnuDQ", flags).GetValue(BasicProgram.Form1);
+			bool[] enabled = new bool[2];
+			BasicProgram.Form1.Invoke(new MethodInvoker(delegate
+			{
+				optimized.Checked = false;
+				optimized.PerformClick();
+				enabled[0] = qvga.Enabled;
+				optimized.PerformClick();
+				enabled[1] = qvga.Enabled;
+			}));
+			Assert.Equal(new bool[] { true, false }, enabled);
+		}
+
+		[Fact]
 		public void NonOptimizedDesktopCompileEmbedsTheProgramData()
 		{
 			string message = Compile(false);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Reflection;
@@ -152,6 +153,84 @@ namespace Dbasic.Tests
 			Assert.Equal(new string[] { "Add", "App_Start", "Globals" }, subs);
 			Assert.Equal("Add (a,b)", page.htSubsDesc["add"]);
 			Assert.Equal(Code.IndexOf("Add("), page.textBox1.Caret.Offset);
+		}
+
+		[Fact]
+		public void SubTreeMenuCollapsesAndExpandsTheTree()
+		{
+			CCodePage page = NewPage(Code);
+			bool[] expanded = new bool[2];
+			UI(delegate
+			{
+				BasicProgram.Call("mnuTVSubsCollapseAll_Click", null, EventArgs.Empty);
+				expanded[0] = page.tree.IsExpanded;
+				BasicProgram.Call("mnuTVSubsExpandAll_Click", null, EventArgs.Empty);
+				expanded[1] = page.tree.IsExpanded;
+			});
+			Assert.Equal(new bool[] { false, true }, expanded);
+		}
+
+		[Fact]
+		public void GoToSubMovesTheCaretToTheSub()
+		{
+			CCodePage page = NewPage(Code);
+			UI(delegate
+			{
+				BasicProgram.Answer("App_Start");
+				BasicProgram.Call("mnuGotoSub_Click", null, EventArgs.Empty);
+			});
+			Assert.Equal(Code.IndexOf("App_Start"), page.textBox1.Caret.Offset);
+		}
+
+		/// <summary>Bookmarks on two lines (not on an empty one), visited in turn both ways, removed one and all.</summary>
+		[Fact]
+		public void BookmarksAreVisitedInTurnAndRemoved()
+		{
+			CCodePage page = NewPage(Code);
+			int add = Code.IndexOf("Public"), start = Code.IndexOf("Sub App_Start");
+			ArrayList visited = new ArrayList();
+			int kept = 0, left = -1;
+			UI(delegate
+			{
+				foreach (int offset in new int[] { start, add, Code.IndexOf("\n\n") + 1 })
+				{
+					page.textBox1.Caret.Offset = offset;
+					BasicProgram.Call("mnuAddBookmark_Click", null, EventArgs.Empty);
+				}
+				kept = page.doc.SpanIndicatorLayers[CCodePage.MARK_KEY].Count;
+				page.textBox1.Caret.Offset = 0;
+				foreach (string item in new string[] { "Next", "Next", "Next", "Previous" })
+				{
+					BasicProgram.Call("mnu" + item + "Bookmark_Click", null, EventArgs.Empty);
+					visited.Add(page.textBox1.Caret.Offset);
+				}
+				BasicProgram.Call("mnuRemoveBookmark_Click", null, EventArgs.Empty);
+				BasicProgram.Call("mnuNextBookmark_Click", null, EventArgs.Empty);
+				left = page.textBox1.Caret.Offset;
+				BasicProgram.Call("mnuRemoveAllBookmarks_Click", null, EventArgs.Empty);
+			});
+			Assert.Equal(2, kept);
+			Assert.Equal(new object[] { add, start, add, start }, visited.ToArray());
+			Assert.Equal(add, left);
+			Assert.Equal(0, page.doc.SpanIndicatorLayers[CCodePage.MARK_KEY].Count);
+		}
+
+		[Fact]
+		public void OutliningTogglesTheSubAtTheCaretAndCollapsesAndExpandsAll()
+		{
+			CCodePage page = NewPage(Code);
+			ArrayList lines = new ArrayList();
+			UI(delegate
+			{
+				page.textBox1.Caret.Offset = Code.IndexOf("Return");
+				foreach (string item in new string[] { "ToggleOutlining", "ExapndAll", "CollapseAll", "ToggleOutlining" })
+				{
+					BasicProgram.Call("mnu" + item + "_Click", null, EventArgs.Empty);
+					lines.Add(page.textBox1.SelectedView.DisplayLines.Count);
+				}
+			});
+			// 13 lines; the sub Add shows as one, then all, then each sub as one, then Add again in full.
+			Assert.Equal(new object[] { 11, 13, 6, 8 }, lines.ToArray());
 		}
 
 		[Fact]

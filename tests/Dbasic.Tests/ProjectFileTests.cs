@@ -51,16 +51,64 @@ namespace Dbasic.Tests
 			{
 				Form1 form1 = BasicProgram.Form1;
 				Call("NewFile");
-				Answer("Tools");
+				BasicProgram.Answer("Tools");
 				Call("mnuAddNewModule_Click", null, EventArgs.Empty);
 				form1.currentPage.Text = "Public Sub Twice(x)\n\tReturn x * 2\nEnd Sub\n";
-				Answer("Helpers");
+				BasicProgram.Answer("Helpers");
 				Call("mnuChangeModuleName_Click", null, EventArgs.Empty);
 				Call("SaveFile", sbp);
 				Call("OpenFile", sbp);
 				code = ((CCodePage)form1.htCodePages["helpers"]).Text;
 			});
 			Assert.Equal("Public Sub Twice(x)\n\tReturn x * 2\nEnd Sub\n", code);
+		}
+
+		[Fact]
+		public void AnExistingModuleIsCopiedInAndARemovedOneIsNotSaved()
+		{
+			string module = Path.Combine(Path.GetDirectoryName(WriteProject()), "Module1.bas");
+			string sbp = Path.Combine(NewFolder(), "New.sbp");
+			string added = null;
+			bool removed = false;
+			On(delegate
+			{
+				Form1 form1 = BasicProgram.Form1;
+				Call("NewFile");
+				CRunner.b4pDir = Path.GetDirectoryName(sbp);
+				((OpenFileDialog)Field("openFileDialog1")).FileName = module;
+				BasicProgram.Answer("Open");
+				Call("mnuAddExistingModule_Click", null, EventArgs.Empty);
+				added = form1.currentPage.name + " " + form1.currentPage.alForms[0] + " " + form1.currentPage.Text;
+				Call("mnuRemoveModule_Click", null, EventArgs.Empty);
+				removed = form1.htCodePages.Count == 1 && form1.currentPage.name == "Main" && ((TabControl)Field("tbc")).TabCount == 1
+					&& ((TreeView)Field("tvSubs")).Nodes.Count == 1 && Form1.intellipromptModules.Count == 1;
+				Call("SaveFile", sbp);
+			});
+			Assert.Equal("Module1 Form2 Public Sub Twice(x)\n\tReturn x * 2\nEnd Sub\n", added);
+			Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(sbp), "Module1.bas")));
+			Assert.True(removed);
+			Assert.DoesNotContain("Module1", File.ReadAllText(sbp));
+		}
+
+		[Fact]
+		public void AChosenIconIsSavedWithTheProject()
+		{
+			string folder = NewFolder();
+			string icon = Path.Combine(folder, "app.ico");
+			File.WriteAllText(icon, "");
+			string reopened = null;
+			On(delegate
+			{
+				Call("NewFile");
+				((OpenFileDialog)Field("openFileDialog1")).FileName = icon;
+				BasicProgram.Answer("Open");
+				Call("mnuChooseIcon_Click", null, EventArgs.Empty);
+				Call("SaveFile", Path.Combine(folder, "New.sbp"));
+				Call("NewFile");
+				Call("OpenFile", Path.Combine(folder, "New.sbp"));
+				reopened = BasicProgram.Form1.IconFile;
+			});
+			Assert.Equal(icon, reopened);
 		}
 
 		[Fact]
@@ -145,22 +193,6 @@ namespace Dbasic.Tests
 			}
 			Assert.NotEqual(saved, changed);
 			Assert.Equal(saved, loaded);
-		}
-
-		/// <summary>Types the answer into the dialog that the next menu handler shows, and presses OK.</summary>
-		static void Answer(string text)
-		{
-			BasicProgram.Form1.BeginInvoke(new MethodInvoker(delegate
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form is Dbasic.Other.frmGridSize)
-					{
-						foreach (Control control in form.Controls)
-							if (control is TextBox)
-								control.Text = text;
-						((Button)form.AcceptButton).PerformClick();
-					}
-			}));
 		}
 
 		static string Settings()

@@ -29,6 +29,24 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void CommandLineGivesTheProgramItsArgs()
+		{
+			BasicProgram.Form1.Invoke(new MethodInvoker(delegate
+			{
+				BasicProgram.Answer("-v \"two words\"");
+				BasicProgram.Call("mnuCommandLine_Click", null, EventArgs.Empty);
+			}));
+			try
+			{
+				Assert.Equal("2 two words\n", RunMain("", "\tFileWrite(c1, ArrayLen(args()) & \" \" & args(1))\n"));
+			}
+			finally
+			{
+				BasicProgram.Form1.commandLine = "";
+			}
+		}
+
+		[Fact]
 		public void ArraysAndAStructure()
 		{
 			Assert.Equal("01020||102 3 3\n5 10 Ann 30 3z\n", RunMain("\tDim a(3), m(2, 3)\n\tDim Type(x, y) pt\n\tDim Type(name, age) people(2)\n\tDim parts(0)\n",

@@ -238,6 +238,29 @@ namespace QuaneniaSoftware.SyntaxEditor
 			}
 		}
 
+		/// <summary>Moves the caret to the previous indicator of that name in the layer, from the bottom before the first.</summary>
+		public void GotoPreviousSpanIndicator(SpanIndicatorLayer layer, string name)
+		{
+			SpanIndicator previous = null, last = null;
+			foreach (SpanIndicator indicator in layer)
+			{
+				if (indicator.Name != name)
+					continue;
+				int start = indicator.TextRange.StartOffset;
+				if (last == null || start > last.TextRange.StartOffset)
+					last = indicator;
+				if (start < selection.EndOffset && (previous == null || start > previous.TextRange.StartOffset))
+					previous = indicator;
+			}
+			if (previous == null)
+				previous = last;
+			if (previous != null)
+			{
+				MoveCaret(previous.TextRange.StartOffset, false);
+				EnsureVisible(previous.TextRange.StartOffset, true);
+			}
+		}
+
 		internal int Clamp(int offset)
 		{
 			return Math.Max(0, Math.Min(offset, Document.Length));

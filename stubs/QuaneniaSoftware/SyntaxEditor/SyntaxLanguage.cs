@@ -263,7 +263,7 @@ namespace QuaneniaSoftware.SyntaxEditor
 
 		public string CollapsedText { get { return collapsedText; } set { collapsedText = value; } }
 
-		internal bool Expanded
+		public bool Expanded
 		{
 			get { return !outlining.collapsed.Contains(startOffset); }
 			set
@@ -285,8 +285,18 @@ namespace QuaneniaSoftware.SyntaxEditor
 			}
 		}
 
+		/// <summary>Expands or collapses every node below this one.</summary>
+		public void ExpandDescendants(bool expanded)
+		{
+			foreach (OutliningNode node in nodes)
+			{
+				node.Expanded = expanded;
+				node.ExpandDescendants(expanded);
+			}
+		}
+
 		/// <summary>The innermost node holding the offset.</summary>
-		internal OutliningNode NodeAt(int offset)
+		public OutliningNode NodeAt(int offset)
 		{
 			foreach (OutliningNode node in nodes)
 				if (node.startOffset <= offset && offset <= node.endOffset)
