@@ -213,6 +213,7 @@ namespace Dbasic
 					if(windows)   //Connect the remote to the new program
 					{
 						P.StartInfo.FileName = fileName;
+						P.StartInfo.WorkingDirectory = Path.GetDirectoryName(fileName);
                         P.StartInfo.Arguments = form1.commandLine;
 						P.Start();
 					}

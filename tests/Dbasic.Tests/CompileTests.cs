@@ -3,6 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -52,12 +53,30 @@ namespace Dbasic.Tests
 			Assert.Equal(expected, File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "out.txt")));
 		}
 
-		[Fact]
-		public void NonOptimizedDesktopCompileEmbedsTheProgramData()
-		{
-			string message = Compile(false);
+		[DllImport("libc")]
+		static extern int dup(int fd);
+		[DllImport("libc")]
+		static extern int dup2(int fd, int fd2);
 
-			Assert.Contains("Desktop executable compiled successfully.", message);
+		[Fact]
+		public void NonOptimizedDesktopCompileEmbedsTheProgramDataAndRunsIt()
+		{
+			// Run After Compile ticked: the program started writes to this process's output, sent to a file meanwhile.
+			string said = "", output = Path.GetTempFileName();
+			BasicProgram.Form1.Invoke(new MethodInvoker(delegate { BasicProgram.Form1.mnuRunAfter.Checked = true; }));
+			int stdout = dup(1);
+			using (FileStream file = new FileStream(output, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+			{
+				dup2((int)file.SafeFileHandle.DangerousGetHandle(), 1);
+				string message = Compile(false);
+				for (int i = 0; i < 500 && !said.Contains("stand-in"); i++)
+				{
+					Thread.Sleep(20);
+					said = File.ReadAllText(output);
+				}
+				dup2(stdout, 1);
+				Assert.Contains("Desktop executable compiled successfully.", message);
+			}
 			string exe = Path.Combine(CRunner.b4pDir, "prog.exe");
 			Assert.True(File.Exists(exe + ".config"));
 			byte[] data = null;
@@ -73,6 +92,7 @@ namespace Dbasic.Tests
 			Assert.True(embedded.Length > data.Length);
 			for (int i = 0; i < embedded.Length; i++)
 				Assert.Equal(i < data.Length ? data[i] : 0, embedded[i]);
+			Assert.Contains("Desktop runtime stand-in: " + embedded.Length + " bytes of program data.", said);
 		}
 
 		/// <summary>
