@@ -157,17 +157,18 @@ namespace Dbasic.Tests
 		[Fact]
 		public void ReplaceAllReplacesEveryHit()
 		{
-			CCodePage page = NewPage(Code);
+			// Hits do not overlap: "aaaa" holds two of "aa".
+			CCodePage page = NewPage(Code + "'aaaa\n");
 			Form1 form1 = BasicProgram.Form1;
 			UI(delegate
 			{
 				form1.mnuFind_Click(null, EventArgs.Empty);
-				form1.frmFind.Controls["txtFind"].Text = "Total";
-				form1.frmFind.Controls["txtReplace"].Text = "sum";
+				form1.frmFind.Controls["txtFind"].Text = "AA";
+				form1.frmFind.Controls["txtReplace"].Text = "b";
 			});
 			AnswerMessageBoxes(delegate { ((Button)form1.frmFind.Controls["btnReplaceAll"]).PerformClick(); }, "Yes", "OK");
 			UI(delegate { form1.frmFind.Close(); });
-			Assert.Equal(Code.Replace("total", "sum"), page.Text);
+			Assert.Equal(Code + "'bb\n", page.Text);
 		}
 
 		[Fact]
@@ -179,16 +180,18 @@ namespace Dbasic.Tests
 			UI(delegate
 			{
 				form1.mnuFind_Click(null, EventArgs.Empty);
-				form1.frmFind.Controls["txtFind"].Text = "total";
+				// From the top, nothing selected: the hit at the very start comes first.
+				page.textBox1.Caret.Offset = 0;
+				form1.frmFind.Controls["txtFind"].Text = "sub";
 				((Button)form1.frmFind.Controls["btnFindNext"]).PerformClick();
 				first = page.textBox1.SelectedView.Selection.StartOffset;
 				typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page.textBox1, new object[] { new KeyEventArgs(Keys.F3) });
 				second = page.textBox1.SelectedView.Selection.StartOffset;
-				Assert.Equal("total", page.textBox1.SelectedView.SelectedText);
+				Assert.Equal("Sub", page.textBox1.SelectedView.SelectedText);
 				form1.frmFind.Close();
 			});
-			Assert.Equal(Code.IndexOf("total"), first);
-			Assert.Equal(Code.IndexOf("total", first + 1), second);
+			Assert.Equal(0, first);
+			Assert.Equal(Code.IndexOf("Sub", 1), second);
 		}
 
 		[Fact]

@@ -215,26 +215,22 @@ namespace Dbasic.Other
 				word=this.txtFind.Text.ToLower(CRunner.cul);
 			}
 			int pos=-1;
-			if (replace)
+			// Find Next searches from one past a selected match; Replace Next, and a search with
+			// nothing selected, from the selection start, so a match there is found.
+			int start=sel.StartOffset;
+			if (!replace && sel.Length>0)
 			{
-				// Backing up one character makes the search below, which starts at StartOffset+1,
-				// begin at the old start, so Replace Next acts on the match already selected: a
-				// match selected at 10 is searched from 10 and found again.
-				sel.StartOffset-=1;
+				start+=1;
 			}
-			if (sel.StartOffset<1)
+			if (start<=text.Length-1)
 			{
-				sel.StartOffset=1;
-			}
-			if (sel.StartOffset+1<=text.Length-1)
-			{
-				pos=text.IndexOf(word,sel.StartOffset+1,form1.currentPage.Text.Length-sel.StartOffset-1);
+				pos=text.IndexOf(word,start,form1.currentPage.Text.Length-start);
 			}
 			if (pos==-1)
 			{
 				// Wrap around: search again from the top, up to just past the current start, so a
 				// match there is still found.
-				pos=text.IndexOf(word,0,Math.Min(form1.currentPage.Text.Length,sel.StartOffset+word.Length));
+				pos=text.IndexOf(word,0,Math.Min(form1.currentPage.Text.Length,start+word.Length));
 			}						
 			if (pos>-1)
 			{
@@ -302,7 +298,7 @@ namespace Dbasic.Other
 				// at 5 to 6 in the editor.
 				selOffset+=txtReplace.Text.Length-replaceWhat.Length;
 				form1.textBox1.Focus();
-				pos=text.IndexOf(replaceWhat,pos+1);
+				pos=text.IndexOf(replaceWhat,pos+replaceWhat.Length);
 			}
 			// Drop TopMost so the count message is not hidden behind this dialog.
 			this.TopMost=false;
