@@ -757,6 +757,9 @@ namespace SerialDevice {
                   Array.Resize(ref m_RxBuffer, had + dwRead);
                   Array.Copy(RxBuffer, 0, m_RxBuffer, had, dwRead);
                   Monitor.Exit(ReadThread);
+                  if (m_EnableOnComm && OnComEvent != null) {
+                      OnComEvent(eventObject, null);
+                  }
               }
               // Yields the processor between reads so this loop does not starve other threads when
               // reads return at once.

@@ -101,26 +101,38 @@ End Sub
 		}
 
 		[Fact]
-		public void SerialDeviceReadsALineOverTheCoredllStandIn()
+		public void SerialDeviceReadsALineInItsOnComEventOverTheCoredllStandIn()
 		{
-			string result = RunOnPtyPair(Head + @"	AddObject(""serial1"", ""Serial"")
+			string result = RunOnPtyPair(@"Sub Globals
+	s = """"
+End Sub
+
+Sub App_Start
+	AddForm(""frm"", ""Serial"")
+	frm.Show
+	AddObject(""serial1"", ""Serial"")
 	AddObject(""serial2"", ""Serial"")
 	serial1.New1
 	serial1.CommPort = 1
+	serial1.EnableOnComm = true
 	serial1.PortOpen = true
 	serial2.New2(2, 9600, ""N"", 8, 1)
 	serial2.PortOpen = true
 	serial2.Output(""hello serial"" & crlf)
-	s = """"
-	Do Until StrIndexOf(s, crlf, 0) > -1 Or n = 50
-		Sleep(100)
-		s = s & serial1.InputString
-		n = n + 1
-	Loop
-	FileWrite(c, serial1.PortOpen & "" "" & s)
-	serial1.PortOpen = false
-	serial2.PortOpen = false
-" + Tail, "COREDLL_COM1", "COREDLL_COM2", "SerialDevice.dll", "libCoredll.so");
+End Sub
+
+Sub serial1_OnCom
+	s = s & serial1.InputString
+	If StrIndexOf(s, crlf, 0) > -1 Then
+		FileOpen(c, ""out.txt"", cWrite)
+		FileWrite(c, serial1.PortOpen & "" "" & s)
+		FileClose(c)
+		serial1.PortOpen = false
+		serial2.PortOpen = false
+		AppClose
+	End If
+End Sub
+", "COREDLL_COM1", "COREDLL_COM2", "SerialDevice.dll", "libCoredll.so");
 			Assert.Equal("true hello serial\r\n\n", result);
 		}
 
