@@ -109,7 +109,7 @@ namespace Dbasic
         /// </summary>
         public Encoding encoding = Encoding.ASCII;
 
-        public Hashtable htClassInfo;
+        public Hashtable htClassInfo = new Hashtable();
         public ArrayList alDebugLine = new ArrayList();
         public bool debugEvaluate = false;
         /// <summary>

@@ -132,6 +132,22 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void AddObjectBeforeAnyLibraryWasLoaded()
+		{
+			// A fresh IDE, in a domain of its own: no program with a library ran in it.
+			AppDomain ide = AppDomain.CreateDomain("fresh IDE", null, AppDomain.CurrentDomain.SetupInformation);
+			ide.DoCallBack(RunAddObject);
+			Assert.Contains("Error description: \r\nClass name does not exist.", (string)ide.GetData("message"));
+			AppDomain.Unload(ide);
+		}
+
+		static void RunAddObject()
+		{
+			BasicProgram.Run("Sub Globals\nEnd Sub\n\nSub App_Start\n\tAddObject(\"rx\", \"Regex\")\nEnd Sub\n");
+			AppDomain.CurrentDomain.SetData("message", Assert.Single(BasicProgram.Messages));
+		}
+
+		[Fact]
 		public void SyntaxCheck()
 		{
 			Assert.Equal("No errors found.", Build("Sub Globals\nEnd Sub\n\nSub App_Start\n\tx = (1 + 2) * 3\nEnd Sub\n"));
