@@ -450,7 +450,7 @@ namespace Dbasic
                             if (Form1.iconFile != "")
                             {
                                 mh = new CMehader(Form1);
-                                using (FileStream fs = new FileStream(Form1.saveFileDialog1.FileName, FileMode.Append))
+                                using (FileStream fs = new FileStream(Form1.saveFileDialog1.FileName, FileMode.Open))
                                 {
                                     mh.ShmorSemel(fs, 16, true);
                                     mh.ShmorSemel(fs, 32, true);
