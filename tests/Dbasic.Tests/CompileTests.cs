@@ -35,17 +35,7 @@ namespace Dbasic.Tests
 
 			// Under Mono the framework folder is not found: the job stops after Class1.cs is written.
 			Assert.Contains("Error compiling program.", message);
-			string tzor = Path.Combine(CReturnPath.AppPath(), "Tzor");
-			ArrayList sources = new ArrayList(new string[] { Path.Combine(Application.CommonAppDataPath, "Tzor", "Class1.cs"), "Other.cs", "CEnhancedForm.cs", "CEnhancedObject.cs", "CEnhancedTimer.cs" });
-			sources.AddRange(CMesharsher.INSTANCE.htAddCode.Keys);
-			string exe = Path.Combine(CRunner.b4pDir, "out", "prog.exe");
-			Directory.CreateDirectory(Path.GetDirectoryName(exe));
-			string framework = Path.GetDirectoryName(typeof(object).Assembly.Location) + "/";
-			string references = "";
-			foreach (string dll in new string[] { "mscorlib", "System", "System.Drawing", "System.Windows.Forms", "Microsoft.VisualBasic", "System.Xml", "System.Data" })
-				references += " -r:" + framework + dll + ".dll";
-			string output = Exec("mcs", "-noconfig -nostdlib" + references + " -target:winexe -define:DESKTOP -out:\"" + exe + "\" \"" + string.Join("\" \"", (string[])sources.ToArray(typeof(string))) + "\"", tzor);
-			Assert.True(File.Exists(exe), output);
+			string exe = CompileClass1("DESKTOP");
 
 			Exec("mono", "\"" + exe + "\"", Path.GetDirectoryName(exe));
 			Assert.Equal("Total: 55\nHi World. Hi World. \nCOMP32a+b\npen, red622 05/17/2024\n", expected.TrimStart('\uFEFF'));
@@ -76,19 +66,80 @@ namespace Dbasic.Tests
 		}
 
 		/// <summary>
-		/// The program in Form1, saved as prog.sbp in a fresh folder; then Compile > Desktop, with the
-		/// Optimized item as given, behind the registration check as it leaves Form1 when it passes.
-		/// The offered file name is accepted in the save dialog. Returns the message shown at the end.
+		/// Compile > Smartphone, Optimized, on a program with an OpenDialog: the device has no open dialog, so
+		/// the build adds its own. The program's Show opens it on a folder of a file, a folder and a file the
+		/// filter leaves out; a folder is opened and left, and the file picked is handed back.
 		/// </summary>
-		static string Compile(bool optimized)
+		[Fact]
+		public void OptimizedSmartphoneCompileOpensTheDeviceFileDialog()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(folder, "sub"));
+			File.WriteAllText(Path.Combine(folder, "a.txt"), "");
+			File.WriteAllText(Path.Combine(folder, "b.log"), "");
+			string message = Compile(true, "Sub App_Start\n\tOpenDialog1.File = \"" + folder + "/b.log\"\n\tIf OpenDialog1.Show = cOK Then Msgbox(OpenDialog1.File)\nEnd Sub\n",
+				"Sub designer\r\naddform(Form1,\"Demo\",\"\",212,208,200)@\r\naddopendialog(form1,OpenDialog1,10,10,Text files|*.txt)@\r\nEnd Sub\r\n", "mnuS_Click");
+
+			// Without the Compact Framework SDK the job stops after Class1.cs is written.
+			Assert.Contains("Cannot locate .Net Compact Framework 2.0 files.", message);
+			string exe = CompileClass1("DEVICE", "-resource:OpenNETCF.Windows.Forms.FileListDialog.resources", "-resource:OpenNETCF.Windows.Forms.FolderBrowserForm.resources",
+				"-resource:B4PSP.Card.gif", "-resource:B4PSP.Device.gif", "-resource:B4PSP.Folder.gif");
+			Thread program = new Thread(delegate() { Assembly.LoadFile(exe).EntryPoint.Invoke(null, new object[] { new string[0] }); });
+			program.SetApartmentState(ApartmentState.STA);
+			program.Start();
+			Form dialog = EditingTests.OpenForm("FileListDialog", null);
+			string items = "";
+			dialog.Invoke(new MethodInvoker(delegate
+			{
+				ListView list = (ListView)dialog.Controls[0];
+				foreach (ListViewItem item in list.Items)
+					items += item.Text + " ";
+				// Into sub/, up again with "..", then a.txt.
+				foreach (int i in new int[] { 1, 0, 2 })
+				{
+					list.Items[i].Selected = true;
+					dialog.Menu.MenuItems[0].PerformClick();
+				}
+			}));
+			Assert.Equal(".. sub/ a.txt ", items);
+			Assert.Equal(Path.Combine(folder, "a.txt"), BasicProgram.NextMessage());
+			Assert.True(program.Join(30000));
+		}
+
+		/// <summary>
+		/// Compiles with mcs, under the define given, the Class1.cs the last compile wrote with the output's Tzor
+		/// sources that 1.rsp lists (and the arguments given) to prog.exe in out/ of the program's folder.
+		/// </summary>
+		static string CompileClass1(string define, params string[] arguments)
+		{
+			ArrayList sources = new ArrayList(new string[] { Path.Combine(Application.CommonAppDataPath, "Tzor", "Class1.cs"), "Other.cs", "CEnhancedForm.cs", "CEnhancedObject.cs", "CEnhancedTimer.cs" });
+			sources.AddRange(CMesharsher.INSTANCE.htAddCode.Keys);
+			sources.AddRange(arguments);
+			string exe = Path.Combine(CRunner.b4pDir, "out", "prog.exe");
+			Directory.CreateDirectory(Path.GetDirectoryName(exe));
+			string framework = Path.GetDirectoryName(typeof(object).Assembly.Location) + "/";
+			string references = "";
+			foreach (string dll in new string[] { "mscorlib", "System", "System.Drawing", "System.Windows.Forms", "Microsoft.VisualBasic", "System.Xml", "System.Data" })
+				references += " -r:" + framework + dll + ".dll";
+			string output = Exec("mcs", "-noconfig -nostdlib" + references + " -target:winexe -define:" + define + " -out:\"" + exe + "\" \"" + string.Join("\" \"", (string[])sources.ToArray(typeof(string))) + "\"", Path.Combine(CReturnPath.AppPath(), "Tzor"));
+			Assert.True(File.Exists(exe), output);
+			return exe;
+		}
+
+		/// <summary>
+		/// The program in Form1 (by default Code and Design), saved as prog.sbp in a fresh folder; then the Compile
+		/// menu's item of that handler (Desktop by default), with the Optimized item as given, behind the registration
+		/// check as it leaves Form1 when it passes. The offered file name is accepted in the save dialog. Returns the message shown at the end.
+		/// </summary>
+		static string Compile(bool optimized, string code = Code, string design = Design, string menu = "mnuW_Click")
 		{
 			Form1 form1 = BasicProgram.Form1;
 			form1.Invoke(new MethodInvoker(delegate
 			{
 				BasicProgram.Call("NewFile");
 				CCodePage page = (CCodePage)form1.htCodePages["main"];
-				page.Text = Code;
-				page.pageDesignText = Design;
+				page.Text = code;
+				page.pageDesignText = design;
 				form1.RefreshControls(page);
 				CRunner.b4pDir = Path.Combine(Path.GetTempPath(), "dbasic-" + Guid.NewGuid().ToString("N"));
 				Directory.CreateDirectory(CRunner.b4pDir);
@@ -104,7 +155,7 @@ namespace Dbasic.Tests
 			{
 				try
 				{
-					BasicProgram.Call("mnuW_Click", null, EventArgs.Empty);
+					BasicProgram.Call(menu, null, EventArgs.Empty);
 				}
 				finally
 				{

@@ -56,7 +56,7 @@ namespace Dbasic.Tests
 		}
 
 		/// <summary>Waits for a shown form of the type named (other than one already seen).</summary>
-		static Form OpenForm(string typeName, Form seen)
+		internal static Form OpenForm(string typeName, Form seen)
 		{
 			Form found = null;
 			while (found == null)
