@@ -218,15 +218,27 @@ namespace QuaneniaSoftware.SyntaxEditor
 		/// <summary>Moves the caret to the next indicator of that name in the layer, from the top after the last.</summary>
 		public void GotoNextSpanIndicator(SpanIndicatorLayer layer, string name)
 		{
+			GotoSpanIndicator(layer, name, 1);
+		}
+
+		/// <summary>Moves the caret to the previous indicator of that name in the layer, from the bottom before the first.</summary>
+		public void GotoPreviousSpanIndicator(SpanIndicatorLayer layer, string name)
+		{
+			GotoSpanIndicator(layer, name, -1);
+		}
+
+		/// <summary>Offsets times direction: -1 turns "next" into "previous".</summary>
+		void GotoSpanIndicator(SpanIndicatorLayer layer, string name, int direction)
+		{
 			SpanIndicator next = null, first = null;
 			foreach (SpanIndicator indicator in layer)
 			{
 				if (indicator.Name != name)
 					continue;
-				int start = indicator.TextRange.StartOffset;
-				if (first == null || start < first.TextRange.StartOffset)
+				int start = indicator.TextRange.StartOffset * direction;
+				if (first == null || start < first.TextRange.StartOffset * direction)
 					first = indicator;
-				if (start > selection.EndOffset && (next == null || start < next.TextRange.StartOffset))
+				if (start > selection.EndOffset * direction && (next == null || start < next.TextRange.StartOffset * direction))
 					next = indicator;
 			}
 			if (next == null)
@@ -235,29 +247,6 @@ namespace QuaneniaSoftware.SyntaxEditor
 			{
 				MoveCaret(next.TextRange.StartOffset, false);
 				EnsureVisible(next.TextRange.StartOffset, true);
-			}
-		}
-
-		/// <summary>Moves the caret to the previous indicator of that name in the layer, from the bottom before the first.</summary>
-		public void GotoPreviousSpanIndicator(SpanIndicatorLayer layer, string name)
-		{
-			SpanIndicator previous = null, last = null;
-			foreach (SpanIndicator indicator in layer)
-			{
-				if (indicator.Name != name)
-					continue;
-				int start = indicator.TextRange.StartOffset;
-				if (last == null || start > last.TextRange.StartOffset)
-					last = indicator;
-				if (start < selection.EndOffset && (previous == null || start > previous.TextRange.StartOffset))
-					previous = indicator;
-			}
-			if (previous == null)
-				previous = last;
-			if (previous != null)
-			{
-				MoveCaret(previous.TextRange.StartOffset, false);
-				EnsureVisible(previous.TextRange.StartOffset, true);
 			}
 		}
 
