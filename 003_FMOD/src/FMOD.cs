@@ -14,6 +14,7 @@ namespace FMOD
 		private IntPtr soundHandle;
 		private int currentSoundLength;
 		private uint uPausePosition;
+		private GCHandle pinnedName;
 		
 		[DllImport("fmodce.dll", EntryPoint = "FSOUND_Init", CharSet=CharSet.Unicode, SetLastError=true)] 
 		public static extern bool getfmod_Init(int mixrate, int maxsoftwarechannels, int flags);
@@ -157,6 +158,10 @@ namespace FMOD
 			IntPtr fmodStream = fmod_getStream(currentSoundTrack);
 			// The mode value comes from the caller: Play(string) passes 0 and PlayLoop passes 2.
 			soundHandle = getfmod_Open(fmodStream, f, 0, 0);
+			if (pinnedName.IsAllocated)
+			{
+				pinnedName.Free();
+			}
 			getfmod_Play(0, soundHandle);
 			return;
 		}
@@ -213,7 +218,7 @@ namespace FMOD
 			}
 			if (item.IsAllocated)
 			{
-				item.Free();
+				pinnedName = item;
 			}
 			return intPtr;
 		}
