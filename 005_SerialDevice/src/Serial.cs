@@ -704,7 +704,7 @@ namespace SerialDevice {
                     // their values.
                     UpdateCommState();
                     // The stored DTR and RTS flags (true by default) are driven onto the lines
-                    // after opening. The DTREnable and RTSEnable setters never change these flags.
+                    // after opening. The DTREnable and RTSEnable setters store these flags.
                     if (m_DTREnable) {
                         DTREnable = true;
                     }
@@ -837,12 +837,12 @@ namespace SerialDevice {
             //hardware flow control
             if (!m_EnableHardwareFlowcontrol) {
                 DCB.Bits &= ~FOUTXCTSFLOW & 0xFFFF;
-                // FRTSCONTROL (0x3000) covers the whole two-bit RTS control field. Setting it
+                // FRTSCONTROL (0x3000) covers the whole two-bit RTS control field. Its value 0x2000
                 // selects RTS handshaking, and clearing it disables RTS control.
                 DCB.Bits &= ~FRTSCONTROL & 0xFFFF;
             } else {
                 DCB.Bits |= FOUTXCTSFLOW;
-                DCB.Bits |= FRTSCONTROL;
+                DCB.Bits = (DCB.Bits & ~FRTSCONTROL) | 0x2000;
             }
 
             //software flow control
@@ -879,8 +879,9 @@ namespace SerialDevice {
                 return RTSEnableRet;
             }
             set {
-                // Only drives the line while the port is open, and the requested state is not
-                // stored. Open later reapplies m_RTSEnable, not the last value set here.
+                // Only drives the line while the port is open, and the requested state is
+                // stored. Open later reapplies m_RTSEnable.
+                m_RTSEnable = value;
                 if (m_Handle != INVALID_HANDLE_VALUE) {
                     if (value) {
                         EscapeCommFunction(m_Handle, (int)ControlLines.SetRTS);
@@ -901,8 +902,9 @@ namespace SerialDevice {
                 return DTREnableRet;
             }
             set {
-                // Only drives the line while the port is open, and the requested state is not
-                // stored. Open later reapplies m_DTREnable, not the last value set here.
+                // Only drives the line while the port is open, and the requested state is
+                // stored. Open later reapplies m_DTREnable.
+                m_DTREnable = value;
                 if (m_Handle != INVALID_HANDLE_VALUE) {
                     if (value) {
                         EscapeCommFunction(m_Handle, (int)ControlLines.SetDTR);
