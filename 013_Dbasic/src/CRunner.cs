@@ -1213,9 +1213,15 @@ namespace Dbasic
                         form1.blnCompileMode = true;
                         debugEvaluate = true;
                         c = (Place) htSubs[name];
-                        RunCode(c, true, false, ref globals);
-                        debugEvaluate = blnPrev;
-                        form1.blnCompileMode = false;
+                        try
+                        {
+                            RunCode(c, true, false, ref globals);
+                        }
+                        finally
+                        {
+                            debugEvaluate = blnPrev;
+                            form1.blnCompileMode = false;
+                        }
                     }
                 }
             }

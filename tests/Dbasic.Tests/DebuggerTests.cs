@@ -14,6 +14,8 @@ namespace Dbasic.Tests
 		[Fact]
 		public void BreakpointInALoopStepOverContinueAndStop()
 		{
+			// A run whose Globals failed leaves breakpoints working.
+			BasicProgram.Run("Sub Globals\n\tx = StrAt(\"ab\", 5)\nEnd Sub\n\nSub App_Start\nEnd Sub\n");
 			Form1 form1 = BasicProgram.Form1;
 			// A breakpoint on the loop body from the editor's context menu, the watch "i", then Run.
 			form1.Invoke(new MethodInvoker(delegate
