@@ -273,9 +273,9 @@ namespace Dbasic.Controls
                     data.Append($"({name}.Contains(");
                     this.CRunner.CMesharsher.TzorCode(ref place, true, data, true);
                     place.WordI++;
-                    // Unlike remove, contains is not lower-cased in compiled output, so it gives
-                    // "True" or "False" where the interpreter gives lower case.
-                    data.Append(")).ToString(cul)");
+                    // Like remove, contains is lower-cased in compiled output, so it gives
+                    // "true" or "false" as the interpreter does.
+                    data.Append(")).ToString(cul).ToLower(cul)");
                     return;
 
                 case "count":
