@@ -50,7 +50,7 @@ namespace Dbasic.Controls
 					place.WordI++;
 					RunReturn rr;
 					fi.SetValue(o,YazeEreh(fi.FieldType,ref place,out rr,ref locals));
-					
+					place=rr.place;
 					return new MethodReturn(place);
 				}
 				// KabelEreh also stores the raw value in CRunner.returnObject, so a following
@@ -101,8 +101,8 @@ namespace Dbasic.Controls
 					place.WordI++;
 					RunReturn rr;
 					pi.SetValue(o,YazeEreh(pi.PropertyType,ref place,out rr,ref locals),null);
-					// Unlike the field branch, the property branch takes the position from rr so
-					// parsing resumes after the assigned expression.
+					// As in the field branch, the position is taken from rr so parsing resumes
+					// after the assigned expression.
 					place=rr.place;
 					return new MethodReturn(place);
 				}
