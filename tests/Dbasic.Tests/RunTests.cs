@@ -132,11 +132,11 @@ namespace Dbasic.Tests
 		public void TableFilledAndRead()
 		{
 			// Filled before the form is shown: Mono's DataGrid scrolling on a second GUI thread can wait forever on X.
-			Assert.Equal("2 2 ink 5 Qty\n", BasicProgram.Run("Sub Globals\nEnd Sub\n\nSub App_Start\n" +
+			Assert.Equal("2 2 ink 5 Qty true\n", BasicProgram.Run("Sub Globals\nEnd Sub\n\nSub App_Start\n" +
 				"\tTable1.AddCol(cString, \"Name\", 60)\n\tTable1.AddCol(cNumber, \"Qty\", 40)\n\tTable1.AddRow(\"pen\", 3)\n\tTable1.AddRow(\"ink\", 12)\n" +
-				"\tTable1.Cell(\"Qty\", 0) = 5\n\tTable1.TableSort(\"Qty DESC\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
-				"\tFileWrite(c1, Table1.RowCount & \" \" & Table1.ColCount & \" \" & Table1.Cell(\"Name\", 0) & \" \" & Table1.Cell(\"Qty\", 1) & \" \" & Table1.ColName(1))\n" +
-				"\tFileClose(c1)\n\tAppClose\nEnd Sub\n",
+				"\tTable1.Cell(\"Qty\", 0) = 5\n\tTable1.TableSort(\"Qty DESC\")\n\tSaveToNoFolder\n\tTable1.SaveXML(\"t.xml\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
+				"\tFileWrite(c1, Table1.RowCount & \" \" & Table1.ColCount & \" \" & Table1.Cell(\"Name\", 0) & \" \" & Table1.Cell(\"Qty\", 1) & \" \" & Table1.ColName(1) & \" \" & FileExist(\"t.xml\"))\n" +
+				"\tFileClose(c1)\n\tAppClose\nEnd Sub\n\nSub SaveToNoFolder\n\tErrorLabel(failed)\n\tTable1.SaveXML(\"none/t.xml\")\nfailed:\nEnd Sub\n",
 				Form1Design + "addtable(form1,Table1,10,10,200,120,\"\",255,255,255,0,0,0,True,True,9)@\r\nEnd Sub\r\n"));
 		}
 

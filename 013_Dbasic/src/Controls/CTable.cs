@@ -400,18 +400,25 @@ namespace Dbasic.Controls
 					// WriteXml needs the table inside a DataSet. A DataTable can belong to only
 					// one DataSet, so it is detached again with Tables.Clear.
 					myDataSet.Tables.Add(dt);
-					rt = CRunner.RunCode(place,true,true,ref locals);
-					place = rt.place;
-					place.WordI++;
-					XmlTextWriter xmlTextWriter;
-					xmlTextWriter = new XmlTextWriter(Path.Combine(CRunner.b4pDir, rt.vString),Encoding .UTF8);
-					// The schema is written along with the data, so loadxml can rebuild the column
-					// types.
-					myDataSet.WriteXml(xmlTextWriter,XmlWriteMode.WriteSchema);
-					myDataSet.Tables.Clear();
-					dt.DefaultView.Sort = temp1;
-					dt.DefaultView.RowFilter = temp2;
-					xmlTextWriter.Close();
+					XmlTextWriter xmlTextWriter = null;
+					try
+					{
+						rt = CRunner.RunCode(place,true,true,ref locals);
+						place = rt.place;
+						place.WordI++;
+						xmlTextWriter = new XmlTextWriter(Path.Combine(CRunner.b4pDir, rt.vString),Encoding .UTF8);
+						// The schema is written along with the data, so loadxml can rebuild the column
+						// types.
+						myDataSet.WriteXml(xmlTextWriter,XmlWriteMode.WriteSchema);
+					}
+					finally
+					{
+						if (xmlTextWriter != null)
+							xmlTextWriter.Close();
+						myDataSet.Tables.Clear();
+						dt.DefaultView.Sort = temp1;
+						dt.DefaultView.RowFilter = temp2;
+					}
 					// Rebinds the grid to the view after the table was moved in and out of the
 					// DataSet.
 					cmb.DataSource = dt.DefaultView;
