@@ -141,6 +141,15 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void EventAddedAtRunTimeRunsItsSub()
+		{
+			Assert.Equal("changed\n", BasicProgram.Run("Sub Globals\nEnd Sub\n\nSub App_Start\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
+				"\tAddEvent(\"Calendar1\", \"ValueChanged\", \"Changed\")\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tFileClose(c1)\nEnd Sub\n\n" +
+				"Sub Changed\n\tFileWrite(c1, \"changed\")\nEnd Sub\n",
+				Form1Design + "adddatetime(form1,Calendar1,10,10,120,20,\"dd/mm/yyyy\",255,255,255,0,0,0,True,True,9)@\r\nEnd Sub\r\n"));
+		}
+
+		[Fact]
 		public void RunTimeErrorShowsItsMessageAndStopsTheSub()
 		{
 			string result = RunMain("\tDim a(2)\n", "\tFileWrite(c1, \"before\")\n\ta(5) = 1\n\tFileWrite(c1, \"after\")\n");

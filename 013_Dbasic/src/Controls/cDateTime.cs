@@ -133,7 +133,7 @@ namespace Dbasic.Controls
         }
 
         /// <summary>
-        /// Attaches a handler on request at run time. The name "lostfocus" wires ValueChanged,
+        /// Attaches a handler on request at run time. The name "valuechanged" wires ValueChanged,
         /// which then runs the name_valuechanged sub.
         /// </summary>
         public override void AddRunTimeEvent(object sender, string name)
@@ -147,7 +147,7 @@ namespace Dbasic.Controls
                 case "close":
                     cln.CloseUp += new EventHandler(_Close);
                     break;
-                case "lostfocus":
+                case "valuechanged":
                     cln.ValueChanged += new EventHandler(ValueChanged);
                     break;
             }
