@@ -396,12 +396,12 @@ namespace Dbasic.DesignControls
 			button.imageMode=imageMode;
 			button.picFile=this.picFile;
 			if (button.picFile!="") button.LoadPicture();
-			// The key is taken from this control's transparency, and button.bitmap exists whenever
-			// bitmap does, since both come from the same file.
+			// The key is taken from this control's transparency and from the copy's own bitmap,
+			// when it has one.
 			if (!transparent) 
 				button.imageAttr.ClearColorKey();
 			else 
-				if (bitmap !=null)
+				if (button.bitmap !=null)
 				button.imageAttr.SetColorKey(button.bitmap.GetPixel(0,0),button.bitmap.GetPixel(0,0));
 			
 			button.Parent=this.Parent;
