@@ -90,7 +90,7 @@ namespace Dbasic.DesignControls
             this.destRect.Width = this.sourceRect.Width;
             this.destRect.Height = this.sourceRect.Height;
 
-            this.Text = "";
+            this.Text = "0";
             // The saving code reads this Tag to tell the control type. Opening dialog is 0,
             // spinner 1 and panel 2, so each value must stay distinct.
             this.Tag = 1; // Used To Represent this Control Type For Saving Control Is Num UpDown
