@@ -225,6 +225,8 @@ namespace Dbasic
                 
             this.DebugMode = true;
             LoadIncludeFiles("mahshev");
+            if (!this.DebugMode)
+                return;
             CRunner.TransColor = Color.Violet;
 
             stopAtNextLine = false;
@@ -234,8 +236,8 @@ namespace Dbasic
             tdB4P = new System.Threading.Thread(new System.Threading.ThreadStart(this.doStartProgram));
             tdB4P.Name = "B4P";
             tdB4P.IsBackground = true;
-            // STA never equals MTA, so this always picks MTA for the interpreter thread.
-            tdB4P.ApartmentState = ApartmentState.STA == ApartmentState.MTA ? ApartmentState.STA : ApartmentState.MTA;
+            // The interpreter thread runs a forms message loop, so it uses STA.
+            tdB4P.ApartmentState = ApartmentState.STA;
             tdB4P.Start();
         }
 
