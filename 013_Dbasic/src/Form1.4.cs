@@ -375,6 +375,7 @@ namespace Dbasic
 				if (res == DialogResult.Yes)
 				{
 					this.mnuSave_Click(null, new System.EventArgs());
+					if (this.fileName == "") return true;
 				}
 				else if (res == DialogResult.Cancel)
 				{

@@ -158,6 +158,47 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void NewKeepsTheProgramWhenItsSaveAsIsCancelled()
+		{
+			string kept = null;
+			On(delegate
+			{
+				Call("NewFile");
+				BasicProgram.Form1.currentPage.Text = "Sub App_Start\nEnd Sub\n";
+				Form1.needToSave = true;
+				// Yes to "Do you want to save changes?", then Cancel in Save As.
+				Click("Basic4ppc", "Yes");
+				Click("Save As", "Cancel");
+				Call("mnuNew_Click", null, EventArgs.Empty);
+				kept = BasicProgram.Form1.currentPage.Text;
+				Form1.needToSave = false;
+			});
+			Assert.Equal("Sub App_Start\nEnd Sub\n", kept);
+		}
+
+		/// <summary>From another thread: once a window of that title is open, clicks its button of that caption.</summary>
+		static void Click(string window, string button)
+		{
+			new Thread(delegate()
+			{
+				for (int i = 0; i < 1500; i++, Thread.Sleep(20))
+					try
+					{
+						foreach (Form form in Application.OpenForms)
+							foreach (Control control in form.Controls)
+								if (form.Text == window && control.Text == button)
+								{
+									form.BeginInvoke(new MethodInvoker(((Button)control).PerformClick));
+									return;
+								}
+					}
+					catch (InvalidOperationException)
+					{
+					}
+			}).Start();
+		}
+
+		[Fact]
 		public void SettingsWrittenToTheIniFileAreReadBack()
 		{
 			string ini = Path.Combine(Application.StartupPath, "B4Pv6.ini");
