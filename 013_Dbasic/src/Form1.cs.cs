@@ -399,7 +399,7 @@ namespace Dbasic
                     // throws, so the whole load ends in the catch below.
                     int endOfDesign = line.IndexOf("@EndOfDesignText@");
                     mainPage.pageDesignText = line.Substring(0, endOfDesign);
-                    if (fileVersion <= 6.42)
+                    if (fileVersion <= 6.42f)
                     {
                         mainPage.pageDesignText = frmDesign.FixCorruptedDesignText(mainPage.pageDesignText);
                     }
