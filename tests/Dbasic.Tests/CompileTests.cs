@@ -18,7 +18,7 @@ namespace Dbasic.Tests
 	{
 		const string Code = "Sub Globals\n\tDim total\nEnd Sub\n\nSub App_Start\n\tTable1.AddCol(cString, \"Name\", 60)\n\tTable1.AddCol(cNumber, \"Qty\", 40)\n" +
 			"\tTable1.AddRow(\"pen, red\", 3)\n\tTable1.SaveCSV(\"t.csv\", \",\", True)\n\tTable1.LoadCSV(\"t.csv\", \",\", True, False)\n" +
-			"\tTable1.SaveXML(\"t.xml\")\n\tTable1.LoadXML(\"t.xml\")\n\tAddArrayList(\"al\")\n\tn = FileSearch(al, \"\", \"t.*\")\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
+			"\tTable1.SaveXML(\"t.xml\")\n\tTable1.LoadXML(\"t.xml\")\n\tAddArrayList(\"al\")\n\tn = FileSearch(al, \"\", \"t.*\")\n\tFileCopy(\"t.csv\", \"t2.csv\", 0)\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
 			"\tFor i = 1 To 5\n\t\ttotal = total + Square(i)\n\tNext\n\tFileWrite(c1, \"Total: \" & total)\n" +
 			"\tLabel1.Text = Greet(\"World\", 2)\n\tFileWrite(c1, Label1.Text)\n" +
 			"\tFileWrite(c1, StrToUpper(SubString(\"compiled\", 0, 4)) & StrLength(\"abc\") & StrIndexOf(\"hello\", \"l\", 0) & StrReplace(\"a-b\", \"-\", \"+\"))\n" +

@@ -46,11 +46,11 @@ namespace Dbasic.KeyWords.CFiles
 			data.Append("),");
 			if(CRunner.nextWord(true,ref place).Value==",")
 			{
-				// Generated code parses the flag with bool.Parse, so "0" throws there although the
-				// interpreter accepts it.
-				data.Append("bool.Parse((");
+				// Generated code compares the flag with the same two exact strings as the
+				// interpreter does.
+				data.Append("System.Array.IndexOf(new string[]{\"false\",\"0\"},(");
 				CRunner.CMesharsher.TzorCode(ref place,true,data,true);
-				data.Append(").ToLower(cul)))");
+				data.Append("))<0)");
 				place.WordI ++;
 			}
 			else
