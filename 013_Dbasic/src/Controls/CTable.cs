@@ -1192,9 +1192,8 @@ namespace Dbasic.Controls
 			init.Append( vname + ".Width = " + width.ToString(CRunner.cul) + ";" + "\r\n");
 			init.Append( vname + ".Height = " + height.ToString(CRunner.cul) + ";" + "\r\n");
 			
-			// The text is placed into a verbatim literal as it is. A quote inside it would end the
-			// literal early.
-			init.Append( vname + ".Text = @\"" + text + "\";" + "\r\n");
+			// The text is placed into a verbatim literal with each double quote doubled.
+			init.Append( vname + ".Text = @\"" + text.Replace("\"", "\"\"") + "\";" + "\r\n");
 			
 			init.Append( vname + ".propColor = Color.FromArgb(" + propColor1.ToArgb().ToString(CRunner.cul) + ");" + "\r\n");
 			// On the "mahshev" target the font colour lives on the table style. Other targets set
