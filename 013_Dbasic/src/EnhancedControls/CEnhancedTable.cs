@@ -224,12 +224,17 @@ public class CEnhancedTable : DataGrid, IEnhancedControl {
 		string filter = this.dataTable.DefaultView.RowFilter;
 		DataSet ds = new DataSet("temp");
 		ds.Tables.Add(this.dataTable);
-		XmlTextWriter writer = new XmlTextWriter(Path.Combine(CRunner.b4pdir, fileName), Encoding.UTF8);
-		ds.WriteXml(writer, XmlWriteMode.WriteSchema);
-		writer.Close();
-		ds.Tables.Clear();
-		this.dataTable.DefaultView.Sort = sort;
-		this.dataTable.DefaultView.RowFilter = filter;
+		XmlTextWriter writer = null;
+		try {
+			writer = new XmlTextWriter(Path.Combine(CRunner.b4pdir, fileName), Encoding.UTF8);
+			ds.WriteXml(writer, XmlWriteMode.WriteSchema);
+		} finally {
+			if (writer != null)
+				writer.Close();
+			ds.Tables.Clear();
+			this.dataTable.DefaultView.Sort = sort;
+			this.dataTable.DefaultView.RowFilter = filter;
+		}
 		this.DataSource = this.dataTable.DefaultView;
 		this.dataTable.AcceptChanges();
 	}
