@@ -173,9 +173,7 @@ namespace SerialDevice {
         /// </summary>
         public double DLLVersion {
             get {
-                double DLLVersionRet = 0;
-                DLLVersionRet = 2;
-                return DLLVersionRet;
+                return 2;
             }
         }
 
@@ -184,9 +182,7 @@ namespace SerialDevice {
         /// </summary>
         public bool CTSHandshaking {
             get {
-                bool CTSHandshakingRet = false;
-                CTSHandshakingRet = m_EnableHardwareFlowcontrol;
-                return CTSHandshakingRet;
+                return m_EnableHardwareFlowcontrol;
             }
             set {
                 m_EnableHardwareFlowcontrol = value;
@@ -201,9 +197,7 @@ namespace SerialDevice {
         /// </summary>
         public bool EnableOnComm {
             get {
-                bool EnableOnCommRet = false;
-                EnableOnCommRet = m_EnableOnComm;
-                return EnableOnCommRet;
+                return m_EnableOnComm;
             }
             set {
                 m_EnableOnComm = value;
@@ -215,9 +209,7 @@ namespace SerialDevice {
         /// </summary>
         public int BitRate {
             get {
-                int BitRateRet = 0;
-                BitRateRet = m_BaudRate;
-                return BitRateRet;
+                return m_BaudRate;
             }
             set {
                 // Only the listed standard rates are accepted. When the port is open, the new rate
@@ -242,9 +234,7 @@ namespace SerialDevice {
         /// </summary>
         public int CommID {
             get {
-                int CommIDRet = 0;
-                CommIDRet = m_Handle;
-                return CommIDRet;
+                return m_Handle;
             }
         }
 
@@ -253,9 +243,7 @@ namespace SerialDevice {
         /// </summary>
         public int CommPort {
             get {
-                int CommPortRet = 0;
-                CommPortRet = m_Port;
-                return CommPortRet;
+                return m_Port;
             }
             set {
                 bool PortWasOpen = false;
@@ -291,9 +279,7 @@ namespace SerialDevice {
         /// </summary>
         public int DataBits {
             get {
-                int DataBitsRet = 0;
-                DataBitsRet = m_DataBits;
-                return DataBitsRet;
+                return m_DataBits;
             }
             set {
                 switch (value) {
@@ -323,9 +309,7 @@ namespace SerialDevice {
         /// </summary>
         public int MaxInputLen {
             get {
-                int MaxInputLenRet = 0;
-                MaxInputLenRet = m_RXBufferSize;
-                return MaxInputLenRet;
+                return m_RXBufferSize;
             }
             set {
                 m_RXBufferSize = value;
@@ -337,9 +321,7 @@ namespace SerialDevice {
         /// </summary>
         public int MaxOutputLen {
             get {
-                int MaxOutputLenRet = 0;
-                MaxOutputLenRet = m_TXBufferSize;
-                return MaxOutputLenRet;
+                return m_TXBufferSize;
             }
             set {
                 m_TXBufferSize = value;
@@ -469,9 +451,7 @@ namespace SerialDevice {
         /// </summary>
         public int Timeout {
             get {
-                int TimeoutRet = 0;
-                TimeoutRet = m_Timeout;
-                return TimeoutRet;
+                return m_Timeout;
             }
             set {
                 m_Timeout = value;
@@ -857,9 +837,7 @@ namespace SerialDevice {
 
         public bool XonXoffHandshaking {
             get {
-                bool XonXoffHandshakingRet = false;
-                XonXoffHandshakingRet = m_EnableSoftwareFlowcontrol;
-                return XonXoffHandshakingRet;
+                return m_EnableSoftwareFlowcontrol;
             }
             set {
                 m_EnableSoftwareFlowcontrol = value;
@@ -874,9 +852,7 @@ namespace SerialDevice {
         /// </summary>
         public bool RTSEnable {
             get {
-                bool RTSEnableRet = false;
-                RTSEnableRet = m_RTSEnable;
-                return RTSEnableRet;
+                return m_RTSEnable;
             }
             set {
                 // Only drives the line while the port is open, and the requested state is
@@ -897,9 +873,7 @@ namespace SerialDevice {
         /// </summary>
         public bool DTREnable {
             get {
-                bool DTREnableRet = false;
-                DTREnableRet = m_DTREnable;
-                return DTREnableRet;
+                return m_DTREnable;
             }
             set {
                 // Only drives the line while the port is open, and the requested state is
