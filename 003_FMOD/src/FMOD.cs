@@ -185,42 +185,38 @@ namespace FMOD
 		
 		private IntPtr fmod_getStream(string filename)
 		{
-			bool flag;
+			bool differs;
 			// The name is encoded with Encoding.Default and given a trailing NUL so native code
 			// sees a terminated string.
-			byte[] arr = Encoding.Default.GetBytes(filename + "\0");
-			IntPtr intPtr;
-			GCHandle item = GCHandle.Alloc(arr, GCHandleType.Pinned);
-			intPtr = item.AddrOfPinnedObject();
-			short num = 0;
-			flag = false;
-			int num2 = 0;
+			byte[] name = Encoding.Default.GetBytes(filename + "\0");
+			IntPtr pointer;
+			GCHandle handle = GCHandle.Alloc(name, GCHandleType.Pinned);
+			pointer = handle.AddrOfPinnedObject();
+			short index = 0;
+			differs = false;
 			// The checked cast throws OverflowException once the array exceeds 32767 bytes.
 			// Example: "a.mp3" plus the terminator is 6 bytes, so indices 0 to 5 are compared.
-			short num3 = checked((short)(arr.Length - 1));
-			num = (short)num2;
+			short last = checked((short)(name.Length - 1));
 			// Each byte read through the pinned address is compared with the managed array.
-			while (num <= num3)
+			while (index <= last)
 			{
-				if (Marshal.ReadByte(intPtr, (int)num) != arr[(int)num])
+				if (Marshal.ReadByte(pointer, index) != name[index])
 				{
-					flag = true;
+					differs = true;
 				}
-				num = checked((short)(num + 1));
+				index = checked((short)(index + 1));
 			}
 			// When any byte differs, the returned pointer is moved 4 bytes past the pinned
 			// address.
-			if (flag)
+			if (differs)
 			{
-				IntPtr addrOfPinnedObject = item.AddrOfPinnedObject();
-				IntPtr intPtr2 = new IntPtr(checked(addrOfPinnedObject.ToInt32() + 4));
-				intPtr = intPtr2;
+				pointer = new IntPtr(checked(handle.AddrOfPinnedObject().ToInt32() + 4));
 			}
-			if (item.IsAllocated)
+			if (handle.IsAllocated)
 			{
-				pinnedName = item;
+				pinnedName = handle;
 			}
-			return intPtr;
+			return pointer;
 		}
 	}
 }
