@@ -390,11 +390,11 @@ namespace Dbasic.Controls
 				#region "savexml"
 
 				case "savexml":
-					string temp1, temp2;
+					string sort, filter;
 					// DefaultView loses its sort and filter while the table is attached to a
 					// temporary DataSet. Both are saved here and restored afterwards.
-					temp1 = dt.DefaultView .Sort;
-					temp2 = dt.DefaultView .RowFilter;
+					sort = dt.DefaultView .Sort;
+					filter = dt.DefaultView .RowFilter;
 					DataSet myDataSet;
 					myDataSet = new DataSet("temp");
 					// WriteXml needs the table inside a DataSet. A DataTable can belong to only
@@ -416,8 +416,8 @@ namespace Dbasic.Controls
 						if (xmlTextWriter != null)
 							xmlTextWriter.Close();
 						myDataSet.Tables.Clear();
-						dt.DefaultView.Sort = temp1;
-						dt.DefaultView.RowFilter = temp2;
+						dt.DefaultView.Sort = sort;
+						dt.DefaultView.RowFilter = filter;
 					}
 					// Rebinds the grid to the view after the table was moved in and out of the
 					// DataSet.
