@@ -139,15 +139,15 @@ namespace Dbasic.Controls
 
         public void ShortAdd(string s)
         {
-            int num;
-            int num2;
-            int num3;
-            int num4;
-            string str;
-            string str2;
-            CBuildDesigner.ArrayListGetProperties(s, out str2, out str, out num, out num2, out num3, out num4);
-            CEnhancedHashtable hashtable = new CEnhancedHashtable(str.ToLower(CRunner.cul));
-            this.CRunner.htControls.Add(str.ToLower(CRunner.cul), new WrapControl(hashtable, this));
+            int left;
+            int top;
+            int width;
+            int height;
+            string name;
+            string parent;
+            CBuildDesigner.ArrayListGetProperties(s, out parent, out name, out left, out top, out width, out height);
+            CEnhancedHashtable hashtable = new CEnhancedHashtable(name.ToLower(CRunner.cul));
+            this.CRunner.htControls.Add(name.ToLower(CRunner.cul), new WrapControl(hashtable, this));
         }
 
         /// <summary>
@@ -160,23 +160,21 @@ namespace Dbasic.Controls
             {
                 this.CRunner.CMesharsher.htAddCode.Add("CEnhancedHashtable.cs", null);
             }
-            int num;
-            int num2;
-            int num3;
-            int num4;
-            string str;
-            string str2;
-            CBuildDesigner.ArrayListGetProperties(s, out str2, out str, out num, out num2, out num3, out num4);
-            str = "_" + str.ToLower(CRunner.cul);
+            int left;
+            int top;
+            int width;
+            int height;
+            string name;
+            string parent;
+            CBuildDesigner.ArrayListGetProperties(s, out parent, out name, out left, out top, out width, out height);
+            name = "_" + name.ToLower(CRunner.cul);
             // Removing the entry first lets the same name be translated again without a
             // duplicate-key error.
-            this.CRunner.htControls.Remove(str);
-            this.CRunner.htControls.Add(str, new WrapControl(null, this));
-            global.Append("CEnhancedHashtable " + str + " = null;\r\n");
-            init.Append(str + " = new CEnhancedHashtable(\"" + str + "\");\r\n");
-            StringBuilder builder1 = init;
-            string[] textArray1 = new string[] { "htControls.Add(\"", str, "\",", str, ");\r\n" };
-            builder1.Append(string.Concat(textArray1));
+            this.CRunner.htControls.Remove(name);
+            this.CRunner.htControls.Add(name, new WrapControl(null, this));
+            global.Append("CEnhancedHashtable " + name + " = null;\r\n");
+            init.Append(name + " = new CEnhancedHashtable(\"" + name + "\");\r\n");
+            init.Append("htControls.Add(\"" + name + "\"," + name + ");\r\n");
         }
 
         public void TzorProperty(StringBuilder data, ref Place place, bool rString, string name, bool assign)

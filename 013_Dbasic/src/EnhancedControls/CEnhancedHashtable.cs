@@ -37,10 +37,10 @@ namespace Dbasic.EnhancedControls
         /// </summary>
         public void AddOrUpdate(string key, string value)
         {
-            object obj2 = this.table[key];
-            if (obj2 != null)
+            object position = this.table[key];
+            if (position != null)
             {
-                this.list[((PInt) obj2).intValue] = new DictionaryEntry(key, value);
+                this.list[((PInt) position).intValue] = new DictionaryEntry(key, value);
             }
             else
             {
@@ -82,12 +82,12 @@ namespace Dbasic.EnhancedControls
         /// </summary>
         public string Item(string key)
         {
-            object obj2 = this.table[key];
-            if (obj2 == null)
+            object position = this.table[key];
+            if (position == null)
             {
                 return "";
             }
-            return (string) ((DictionaryEntry) this.list[((PInt) obj2).intValue]).Value;
+            return (string) ((DictionaryEntry) this.list[((PInt) position).intValue]).Value;
         }
 
         /// <summary>
@@ -97,11 +97,11 @@ namespace Dbasic.EnhancedControls
         /// </summary>
         public bool Remove(string key)
         {
-            object obj2 = this.table[key];
-            if (obj2 != null)
+            object position = this.table[key];
+            if (position != null)
             {
                 this.table.Remove(key);
-                int intValue = ((PInt) obj2).intValue;
+                int intValue = ((PInt) position).intValue;
                 this.list.RemoveAt(intValue);
                 // The indexes can be changed inside the loop because PInt is a reference type and
                 // only its field changes, not the table itself.
