@@ -144,43 +144,43 @@ namespace Dbasic.DesignControls
         /// </summary>
         public static void FromString(frmDesign _frmDesign, string s)
         {
-            int num;
-            int num2;
-            int num3;
-            int num4;
-            int num5;
-            string str;
-            string str2;
-            bool flag;
-            bool flag2;
+            int left;
+            int top;
+            int width;
+            int value;
+            int max;
+            string name;
+            string parent;
+            bool enabled;
+            bool visible;
             Color color;
-            CBuildDesigner.NumUpDownGetProperties(s, out str2, out str, out num, out num2, out num3, out num4, out num5, out color, out flag, out flag2);
-            CDesignNum num6 = new CDesignNum(_frmDesign, str);
-            num6.Left = num;
-            num6.Top = num2;
-            num6.Width = num3;
+            CBuildDesigner.NumUpDownGetProperties(s, out parent, out name, out left, out top, out width, out value, out max, out color, out enabled, out visible);
+            CDesignNum num = new CDesignNum(_frmDesign, name);
+            num.Left = left;
+            num.Top = top;
+            num.Width = width;
             // The saved value is held as Text, written with the runner culture, so ToString can
             // parse it back.
-            num6.Text = num4.ToString(CRunner.cul);
-            num6.myEnabled = flag;
-            num6.myVisible = flag2;
-            num6.BackColor = color;
-            num6.max = num5;
-            num6.font = _frmDesign.font;
-            IDesignControl control = null;
-            foreach (IDesignControl control2 in _frmDesign.alControls)
+            num.Text = value.ToString(CRunner.cul);
+            num.myEnabled = enabled;
+            num.myVisible = visible;
+            num.BackColor = color;
+            num.max = max;
+            num.font = _frmDesign.font;
+            IDesignControl parentControl = null;
+            foreach (IDesignControl candidate in _frmDesign.alControls)
             {
                 // Only the stored control's name is lower-cased here, so the match succeeds only
-                // when the saved parent name (str2) is already lower case, as ToString writes it.
-                if (control2.name.ToLower(CRunner.cul) == str2)
+                // when the saved parent name is already lower case, as ToString writes it.
+                if (candidate.name.ToLower(CRunner.cul) == parent)
                 {
-                    control = control2;
+                    parentControl = candidate;
                     break;
                 }
             }
-            ((Control) control).Controls.Add(num6);
-            _frmDesign.alControls.Add(num6);
-            num6.ChangeProperties();
+            ((Control) parentControl).Controls.Add(num);
+            _frmDesign.alControls.Add(num);
+            num.ChangeProperties();
         }
 
         /// <summary>
@@ -191,8 +191,7 @@ namespace Dbasic.DesignControls
         {
             // int.Parse throws if Text is not an integer. SpecialProperties resets Text to "0"
             // when the typed value fails to parse.
-            object[] objArray1 = new object[] { "addnum(", this.frmDesign.Psik(((IDesignControl) base.Parent).name.ToLower(CRunner.cul), true, false), this.frmDesign.Psik(this.name, true, false), this.frmDesign.Psik(this.Left, true), this.frmDesign.Psik(this.Top, true), this.frmDesign.Psik(this.Width, true), this.frmDesign.Psik(int.Parse(this.Text, CRunner.cul), true), this.frmDesign.Psik(this.max, true), this.frmDesign.Psik(base.BackColor.R, true), this.frmDesign.Psik(base.BackColor.G, true), this.frmDesign.Psik(base.BackColor.B, true), this.frmDesign.Psik(this.myEnabled.ToString(CRunner.cul), true, false), this.frmDesign.Psik(this.myVisible.ToString(CRunner.cul), false, false), ")@" };
-            return string.Concat(objArray1);
+            return string.Concat(new object[] { "addnum(", this.frmDesign.Psik(((IDesignControl) base.Parent).name.ToLower(CRunner.cul), true, false), this.frmDesign.Psik(this.name, true, false), this.frmDesign.Psik(this.Left, true), this.frmDesign.Psik(this.Top, true), this.frmDesign.Psik(this.Width, true), this.frmDesign.Psik(int.Parse(this.Text, CRunner.cul), true), this.frmDesign.Psik(this.max, true), this.frmDesign.Psik(base.BackColor.R, true), this.frmDesign.Psik(base.BackColor.G, true), this.frmDesign.Psik(base.BackColor.B, true), this.frmDesign.Psik(this.myEnabled.ToString(CRunner.cul), true, false), this.frmDesign.Psik(this.myVisible.ToString(CRunner.cul), false, false), ")@" });
         }
 
         /// <summary>
