@@ -116,7 +116,7 @@ namespace Dbasic.Tests
 			BasicProgram.Wait(delegate
 			{
 				Form form = form1.CRunner.mainForm;
-				if (form == null || !form.Visible || label != null)
+				if (form == null || !form.Visible || !form.IsHandleCreated || label != null)
 					return;
 				form.Invoke(new MethodInvoker(delegate
 				{
