@@ -112,6 +112,7 @@ namespace Dbasic
             htObjectsType.Add("combobox", new KnownRTC(CRunner.CCombo, "CEnhancedCombo"));
             htObjectsType.Add("calendar", new KnownRTC(CRunner.CDateTime, "CEnhancedDateTime"));
             htObjectsType.Add("form", new KnownRTC(CRunner.Cform, "CEnhancedForm"));
+            htObjectsType.Add("hashtable", new KnownRTC(CRunner.CHashtable, "CEnhancedHashtable"));
             htObjectsType.Add("image", new KnownRTC(CRunner.CImage, "CEnhancedImage"));
             htObjectsType.Add("imagebutton", new KnownRTC(CRunner.CImageButton, "CEnhancedImageButton"));
             htObjectsType.Add("imagelist", new KnownRTC(CRunner.CImageList, "ArrayList"));
@@ -123,6 +124,7 @@ namespace Dbasic
             htObjectsType.Add("panel", new KnownRTC(CRunner.CPanel, "CEnhancedPanel"));
             htObjectsType.Add("radiobtn", new KnownRTC(CRunner.CRadioBtn, "CEnhancedRadioBtn"));
             htObjectsType.Add("savedialog", new KnownRTC(CRunner.CSaveDialog, "SaveFileDialog"));
+            htObjectsType.Add("stack", new KnownRTC(CRunner.CStack, "Stack"));
             htObjectsType.Add("textbox", new KnownRTC(CRunner.CtextBox, "CEnhancedTextBox"));
             htObjectsType.Add("table", new KnownRTC(CRunner.CTable, "CEnhancedTable"));
             htObjectsType.Add("timer", new KnownRTC(CRunner.CTimer, "CEnhancedTimer"));
@@ -1716,6 +1718,8 @@ namespace Dbasic
             switch (type)
             {
                 case "arraylist":
+                case "hashtable":
+                case "stack":
                 case "imagelist":
                 case "form":
                 case "timer":

@@ -18,11 +18,11 @@ namespace Dbasic.Tests
 	{
 		const string Code = "Sub Globals\n\tDim total\nEnd Sub\n\nSub App_Start\n\tTable1.AddCol(cString, \"Name\", 60)\n\tTable1.AddCol(cNumber, \"Qty\", 40)\n" +
 			"\tTable1.AddRow(\"pen, red\", 3)\n\tTable1.SaveCSV(\"t.csv\", \",\", True)\n\tTable1.LoadCSV(\"t.csv\", \",\", True, False)\n" +
-			"\tTable1.SaveXML(\"t.xml\")\n\tTable1.LoadXML(\"t.xml\")\n\tAddArrayList(\"al\")\n\tn = FileSearch(al, \"\", \"t.*\")\n\tFileCopy(\"t.csv\", \"t2.csv\", 0)\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
+			"\tTable1.SaveXML(\"t.xml\")\n\tTable1.LoadXML(\"t.xml\")\n\tAddArrayList(\"al\")\n\tn = FileSearch(al, \"\", \"t.*\")\n\tFileCopy(\"t.csv\", \"t2.csv\", 0)\n\tAddHashtable(\"ht\")\n\tht.Add(\"k\", 1)\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tForm1.Show\n\tFileOpen(c1, \"out.txt\", cWrite)\n" +
 			"\tFor i = 1 To 5\n\t\ttotal = total + Square(i)\n\tNext\n\tFileWrite(c1, \"Total: \" & total)\n" +
 			"\tLabel1.Text = Greet(\"World\", 2)\n\tFileWrite(c1, Label1.Text)\n" +
 			"\tFileWrite(c1, StrToUpper(SubString(\"compiled\", 0, 4)) & StrLength(\"abc\") & StrIndexOf(\"hello\", \"l\", 0) & StrReplace(\"a-b\", \"-\", \"+\"))\n" +
-			"\tFileWrite(c1, Table1.Cell(\"Name\", 1) & Table1.Cell(\"Qty\", 1) * 2 & Table1.RowCount & n & \" \" & Date(Calendar1.Value))\n\tFileClose(c1)\n\tAppClose\nEnd Sub\n\nSub Square(x)\n\tReturn x * x\nEnd Sub\n\n" +
+			"\tFileWrite(c1, Table1.Cell(\"Name\", 1) & Table1.Cell(\"Qty\", 1) * 2 & Table1.RowCount & n & \" \" & Date(Calendar1.Value) & \" \" & ht.Contains(\"k\"))\n\tFileClose(c1)\n\tAppClose\nEnd Sub\n\nSub Square(x)\n\tReturn x * x\nEnd Sub\n\n" +
 			"Sub Greet(name, n)\n\ts = \"\"\n\tFor j = 1 To n\n\t\ts = s & \"Hi \" & name & \". \"\n\tNext\n\tReturn s\nEnd Sub\n";
 		const string Design = "Sub designer\r\naddform(Form1,\"Demo\",\"\",212,208,200)@\r\n" +
 			"addlabel(form1,Label1,20,60,200,25,\"\",212,208,200,0,0,0,True,True,9)@\r\naddtable(form1,Table1,10,90,200,60,\"\",255,255,255,0,0,0,True,True,9)@\r\n" +
@@ -39,7 +39,7 @@ namespace Dbasic.Tests
 			string exe = CompileClass1("DESKTOP");
 
 			Exec("mono", "\"" + exe + "\"", Path.GetDirectoryName(exe));
-			Assert.Equal("Total: 55\nHi World. Hi World. \nCOMP32a+b\npen, red622 05/17/2024\n", expected.TrimStart('\uFEFF'));
+			Assert.Equal("Total: 55\nHi World. Hi World. \nCOMP32a+b\npen, red622 05/17/2024 true\n", expected.TrimStart('\uFEFF'));
 			Assert.Equal(expected, File.ReadAllText(Path.Combine(Path.GetDirectoryName(exe), "out.txt")));
 		}
 
