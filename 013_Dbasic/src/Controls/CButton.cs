@@ -241,7 +241,7 @@ namespace Dbasic.Controls
 			init.Append(name+".Width = "+width.ToString(Dbasic.CRunner.cul)+";\r\n");
 			init.Append(name+".Height = "+height.ToString(Dbasic.CRunner.cul)+";\r\n");
 			// The text is placed in a verbatim string literal with each double quote doubled.
-			init.Append(name+".Text = @\""+text.Replace("\"", "\"\"")+"\";\r\n");
+			init.Append(name+".Text = @\""+EscapeVerbatim(text)+"\";\r\n");
 			init.Append(name+".BackColor = Color.FromArgb("+bColor.ToArgb().ToString(Dbasic.CRunner.cul)+");\r\n");
 			init.Append(name+".ForeColor = Color.FromArgb("+fColor.ToArgb().ToString(Dbasic.CRunner.cul)+");\r\n");
 			init.Append(name+".Enabled = "+enabled.ToString(Dbasic.CRunner.cul).ToLower(Dbasic.CRunner.cul)+";\r\n");

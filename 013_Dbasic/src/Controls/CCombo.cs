@@ -373,17 +373,6 @@ namespace Dbasic.Controls
 		}
 
 		/// <summary>
-		/// Doubles the quotes of a text placed inside a verbatim string literal.
-		/// </summary>
-		private static string EscapeVerbatim(string text)
-		{
-			// A null text is returned as it is, and then appears as an empty literal.
-			if (text == null)
-			{return text;}
-			return text.Replace("\"", "\"\"");
-		}
-
-		/// <summary>
 		/// Called by tzorqode.
 		/// </summary>
 		/// <param name="rString"> defines if the acutal property is a string or not</param>

@@ -19,6 +19,17 @@ namespace Dbasic.Controls
 		// -----  اجرای رویدادها در زمان اجرای برنامه -----
 		public abstract void AddRunTimeEvent(object sender, string eventName);
 
+		/// <summary>
+		/// Doubles the quotes of a text placed inside a verbatim string literal.
+		/// </summary>
+		protected static string EscapeVerbatim(string text)
+		{
+			// A null text is returned as it is, and then appears as an empty literal.
+			if (text == null)
+			{return text;}
+			return text.Replace("\"", "\"\"");
+		}
+
 		// ----- محاسباتی CControl ساخت دو  -----
 		public CControls()
 		{	}

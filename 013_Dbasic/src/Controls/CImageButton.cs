@@ -310,7 +310,7 @@ namespace Dbasic.Controls {
       init.Append(name + ".Width = " + width.ToString(CRunner.cul) + ";\r\n");
       init.Append(name + ".Height = " + height.ToString(CRunner.cul) + ";\r\n");
       // The text goes into a verbatim literal, so backslashes are kept as they are.
-      init.Append(name + ".Text = @\"" + text.Replace("\"", "\"\"") + "\";\r\n");
+      init.Append(name + ".Text = @\"" + EscapeVerbatim(text) + "\";\r\n");
       init.Append(name + ".BackColor = Color.FromArgb(" + backColor.ToArgb().ToString(CRunner.cul) + ");\r\n");
       init.Append(name + ".ForeColor = Color.FromArgb(" + foreColor.ToArgb().ToString(CRunner.cul) + ");\r\n");
       init.Append(name + ".imageMode = @\"" + imageMode + "\";\r\n");

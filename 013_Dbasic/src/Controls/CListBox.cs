@@ -390,7 +390,7 @@ namespace Dbasic.Controls
 			init.Append(sText + ".Width = " + wide.ToString(CRunner.cul) + ";\r\n");
 			init.Append(sText + ".Height = " + high.ToString(CRunner.cul) + ";\r\n");
 			// Text and items are emitted as verbatim strings, so a double quote in them is doubled.
-			init.Append(sText + ".Text = @\"" + sCaption.Replace("\"", "\"\"") + "\";\r\n");
+			init.Append(sText + ".Text = @\"" + EscapeVerbatim(sCaption) + "\";\r\n");
 			init.Append(sText + ".BackColor = Color.FromArgb(" + clrBack.ToArgb().ToString(CRunner.cul) + ");\r\n");
 			init.Append(sText + ".ForeColor = Color.FromArgb(" + clrFore.ToArgb().ToString(CRunner.cul) + ");\r\n");
 			init.Append(sText + ".Enabled = " + enabled.ToString(CRunner.cul).ToLower(CRunner.cul) + ";\r\n");
@@ -398,7 +398,7 @@ namespace Dbasic.Controls
 			init.Append(sText + ".Font = new Font(" + sText + ".Font.Name,(float)" + iFontSize.ToString(CRunner.cul) + "," + sText + ".Font.Style);\r\n");
 			foreach(string s2 in items)
 			{
-				init.Append(sText + ".Items.Add(@\"" + s2.Replace("\"", "\"\"") + "\");\r\n");
+				init.Append(sText + ".Items.Add(@\"" + EscapeVerbatim(s2) + "\");\r\n");
 			}
 			// The owner field is expected to use the same "_" prefix.
 			init.Append("_" + sName + ".Controls.Add(" + sText + ");\r\n");

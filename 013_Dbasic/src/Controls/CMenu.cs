@@ -194,7 +194,7 @@ namespace Dbasic.Controls
 			global.Append("CEnhancedMenu " + owner + " = null;\r\n");
 			init.Append(owner + " = new CEnhancedMenu(this);\r\n");
 			init.Append(owner + ".name = \"" + owner + "\";\r\n");
-			init.Append(owner + ".Text = @\"" + sText.Replace("\"", "\"\"") + "\";\r\n");
+			init.Append(owner + ".Text = @\"" + EscapeVerbatim(sText) + "\";\r\n");
 			init.Append(owner + ".Enabled = " + fEnabled.ToString(CRunner.cul).ToLower(CRunner.cul) + ";\r\n");
 			init.Append(owner + ".Checked = " + fChecked.ToString(CRunner.cul).ToLower(CRunner.cul) + ";\r\n");
 			// The parent is attached by name when the generated code runs, not by a direct field

@@ -1193,7 +1193,7 @@ namespace Dbasic.Controls
 			init.Append( vname + ".Height = " + height.ToString(CRunner.cul) + ";" + "\r\n");
 			
 			// The text is placed into a verbatim literal with each double quote doubled.
-			init.Append( vname + ".Text = @\"" + text.Replace("\"", "\"\"") + "\";" + "\r\n");
+			init.Append( vname + ".Text = @\"" + EscapeVerbatim(text) + "\";" + "\r\n");
 			
 			init.Append( vname + ".propColor = Color.FromArgb(" + propColor1.ToArgb().ToString(CRunner.cul) + ");" + "\r\n");
 			// On the "mahshev" target the font colour lives on the table style. Other targets set
