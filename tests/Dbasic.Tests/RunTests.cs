@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -147,6 +148,14 @@ namespace Dbasic.Tests
 				"\tAddEvent(\"Calendar1\", \"ValueChanged\", \"Changed\")\n\tCalendar1.Value = DateParse(\"05/17/2024\")\n\tFileClose(c1)\nEnd Sub\n\n" +
 				"Sub Changed\n\tFileWrite(c1, \"changed\")\nEnd Sub\n",
 				Form1Design + "adddatetime(form1,Calendar1,10,10,120,20,\"dd/mm/yyyy\",255,255,255,0,0,0,True,True,9)@\r\nEnd Sub\r\n"));
+			// The drop-down arrow, 7 by 4, sits 4 pixels from the right edge.
+			using (EnhancedControls.CEnhancedDateTime calendar = new EnhancedControls.CEnhancedDateTime())
+			using (Bitmap bitmap = new Bitmap(120, 20))
+			{
+				calendar.Size = bitmap.Size;
+				calendar.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+				Assert.Equal(SystemColors.WindowFrame.ToArgb(), bitmap.GetPixel(112, 9).ToArgb());
+			}
 		}
 
 		[Fact]

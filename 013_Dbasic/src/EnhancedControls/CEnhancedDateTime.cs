@@ -14,7 +14,7 @@ namespace Dbasic.EnhancedControls
 
 		private class Const
 		{
-			public static Size DropArrowSize;
+			public static Size DropArrowSize = new Size(7, 4);
 		}
 
 		#endregion
