@@ -478,10 +478,11 @@ namespace Dbasic
 					}
 
 					// Outside dim lines, a line of the form name = value inside Globals also
-					// declares a private global. A line with a single word is treated as a
-					// variable line here.
+					// declares a private global. A line with a single word declares nothing.
 					if (!isVariable)
 					{
+						if (line.words.Count < 2)
+							continue;
 						Word word3 = (Word)line.words[1];
 						if (word3.Value != "=")
 							continue;

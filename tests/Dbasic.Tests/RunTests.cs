@@ -100,7 +100,7 @@ namespace Dbasic.Tests
 		public void SubWithParametersAndReturn()
 		{
 			// Parameters and other locals stay in their sub; Globals' variables are shared.
-			Assert.Equal("18 5 2 120 3\n", RunMain("\ttotal = 1\n",
+			Assert.Equal("18 5 3 120 3\n", RunMain("\ttotal = 1\n\tBump\n",
 				"\tx = 5\n\tr = Add(x, Twice(2)) * 2\n\tBump\n\tFileWrite(c1, r & \" \" & x & \" \" & total & \" \" & Fact(5) & \" \" & CallSub(\"Add\", 1, 2))\n",
 				"\nSub Add(a, b)\n\tx = 100\n\tReturn a + b\nEnd Sub\n\nSub Twice(v)\n\tReturn v * 2\nEnd Sub\n\nSub Bump\n\ttotal = total + 1\nEnd Sub\n\n" +
 				"Sub Fact(n)\n\tIf n <= 1 Then Return 1\n\tReturn n * Fact(n - 1)\nEnd Sub\n"));
