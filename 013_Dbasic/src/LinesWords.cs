@@ -163,9 +163,10 @@ namespace Dbasic
 				CCodePage page = (CCodePage)de.Value;
 				string str = page.Text;
 
-				// The second pass skips a page only when its text plus Form1.includedText is
-				// empty, but this pass tests page.Text alone. The two skip decisions must agree,
-				// because k advances by two only for pages that are not skipped.
+				// The skip decision is the second pass's, main's included text counted, because k
+				// advances by two only for pages that are not skipped.
+				if (page.name == Form1.MainName)
+					str += Form1.includedText;
 				if (str == "")
 					continue;
 

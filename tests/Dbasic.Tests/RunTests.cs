@@ -159,6 +159,21 @@ namespace Dbasic.Tests
 		}
 
 		[Fact]
+		public void ProgramInAnIncludedFile()
+		{
+			BasicProgram.Load("");
+			File.WriteAllText(Path.Combine(CRunner.b4pDir, "code.txt"), "Sub Globals\r\n\tn = 2\r\nEnd Sub\r\n\r\nSub App_Start\r\n" +
+				"\tFileOpen(c1, \"out.txt\", cWrite)\r\n\tFileWrite(c1, \"included \" & n * 3)\r\n\tFileClose(c1)\r\nEnd Sub\r\n");
+			BasicProgram.Form1.Invoke(new MethodInvoker(delegate
+			{
+				frmInclude.alDesktop.Add("code.txt");
+				BasicProgram.Call("button1_Click", null, EventArgs.Empty);
+			}));
+			BasicProgram.Wait(null);
+			Assert.Equal("included 6\n", File.ReadAllText(Path.Combine(CRunner.b4pDir, "out.txt")));
+		}
+
+		[Fact]
 		public void RunTimeErrorShowsItsMessageAndStopsTheSub()
 		{
 			string result = RunMain("\tDim a(2)\n", "\tFileWrite(c1, \"before\")\n\ta(5) = 1\n\tFileWrite(c1, \"after\")\n");
