@@ -425,7 +425,7 @@ namespace QuaneniaSoftware.SyntaxEditor
                         return;
                     }
                 }
-                b(m.LParam.ToInt32() != -1);
+                b((int)m.LParam.ToInt64() != -1);
             }
         }
 
