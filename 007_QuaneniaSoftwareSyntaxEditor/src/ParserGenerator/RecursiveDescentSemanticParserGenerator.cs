@@ -111,12 +111,10 @@ namespace QuaneniaSoftware.SyntaxEditor.ParserGenerator
 			if (fraftDataList.PostFraftBlockCodeOpen != null)
 			{
 				StringBuilder stringBuilder = builder;
-				string[] array = new string[5];
+				string[] array = new string[3];
 				array[0] = "\t\t\t\t\t";
 				array[1] = fraftDataList.PostFraftBlockCodeOpen;
-				array[2] = " ";
-				array[3] = fraftDataList.PostFraftBlockCodeOpen;
-				array[4] = "\t";
+				array[2] = "\t";
 				stringBuilder.Append(this.SmartTab(parserData, string.Concat(array)));
 				if (parserData.OutputLanguage == RecursiveDescentSemanticParserGeneratorOutputLanguage.VB)
 				{
