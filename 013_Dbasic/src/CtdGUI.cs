@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -25,7 +26,7 @@ namespace Dbasic
 			// Adds spaces around punctuation so commas and brackets become words of their own.
 			string[] sourceWords = rawline.Replace(",", " , ").Replace("(", " ( ").Replace(")", " ) ").Split("\r\n\t ".ToCharArray());
 			Line cl = new Line();
-			cl.words = new List<Word>();
+			cl.words = new ArrayList();
 
 			bool isPublic = false;
 			Sub sub = null;
