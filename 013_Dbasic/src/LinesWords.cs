@@ -163,8 +163,8 @@ namespace Dbasic
 				CCodePage page = (CCodePage)de.Value;
 				string str = page.Text;
 
-				// The skip decision is the second pass's, main's included text counted, because k
-				// advances by two only for pages that are not skipped.
+				// Skips a page exactly as the second pass does, main's included text counted,
+				// because k advances by two only for pages that are not skipped.
 				if (page.name == Form1.MainName)
 					str += Form1.includedText;
 				if (str == "")
